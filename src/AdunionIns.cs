@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AdunionIns : MonoBehaviour
+{
+    public static bool ShowAds;
+    public static AdunionIns Instance;
+
+    public void ShowFaceBook()
+    {
+    }
+}

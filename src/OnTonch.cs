@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OnTonch : MonoBehaviour
+{
+    public Vector3 StartPosition;
+}

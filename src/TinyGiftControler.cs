@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TinyGiftControler : MonoBehaviour
+{
+    public static int IsShowTinyGift;
+
+    public static void ReadTinyGift()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TowerBaseControler : MonoBehaviour
+{
+    public GameObject hurtObject;
+    public GameObject TowerObject;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class UIAnimationButton : MonoBehaviour
+{
+    public void setNormalState()
+    {
+    }
+
+    public void setPressState()
+    {
+    }
+}
