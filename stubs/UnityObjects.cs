@@ -122,6 +122,10 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t && !c.destroyed) return t;
             return null;
         }
+        public T[] GetComponents<T>() where T : Component
+        {
+            return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
+        }
         public T GetComponentInChildren<T>() where T : Component
         {
             if (!activeInHierarchy) return null;
