@@ -887,6 +887,7 @@ public class GUIControler : MonoBehaviour
         {
             m_GameAudioControler.PlayGameStart();
             ScriptGlobleDate.Script_LocalSystemVariates[2] = GameSelectLevel;
+            ShowReady();
 
         }
         else
@@ -910,6 +911,7 @@ public class GUIControler : MonoBehaviour
             {
                 png.setPressState();
             }
+            else OpenChest(png, 0, 4);
         }
         else if (CObject.name == ("Baoxiang2"))
         {
@@ -917,6 +919,7 @@ public class GUIControler : MonoBehaviour
             {
                 png.setPressState();
             }
+            else OpenChest(png, 0, 9);
         }
         else if (CObject.name == ("Baoxiang3"))
         {
@@ -924,6 +927,7 @@ public class GUIControler : MonoBehaviour
             {
                 png.setPressState();
             }
+            else OpenChest(png, 1, 2);
         }
         else if (CObject.name == ("Baoxiang4"))
         {
@@ -931,6 +935,7 @@ public class GUIControler : MonoBehaviour
             {
                 png.setPressState();
             }
+            else OpenChest(png, 1, 6);
         }
         else if (CObject.name == ("Baoxiang5"))
         {
@@ -938,6 +943,7 @@ public class GUIControler : MonoBehaviour
             {
                 png.setPressState();
             }
+            else OpenChest(png, 1, 9);
         }
         else if (CObject.name == ("Baoxiang6"))
         {
@@ -945,21 +951,31 @@ public class GUIControler : MonoBehaviour
             {
                 png.setPressState();
             }
+            else OpenChest(png, 2, 1);
         }
         else if (CObject.name == ("Baoxiang7"))
         {
-            if (BigMapControler.LevelUnLock[2, 4] <= 0)
+            if (BigMapControler.LevelUnLock[2, 4] <= 1)
             {
                 png.setPressState();
             }
+            else OpenChest(png, 2, 5);
         }
         else if (CObject.name == ("Baoxiang8"))
         {
-            if (BigMapControler.LevelUnLock[2, 7] <= 0)
+            if (BigMapControler.LevelUnLock[2, 7] <= 1)
             {
                 png.setPressState();
             }
+            else OpenChest(png, 2, 8);
         }
+    }
+
+    private void OpenChest(GameGetReward png, int force, int level)
+    {
+        png.setDieState();
+        BigMapControler.LevelUnLock[force, level] = 1;
+        RecordGameDate.SaveRecord(RecordGameDate.NewGameName);
     }
 
     private void LoadLevel()

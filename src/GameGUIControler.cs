@@ -129,6 +129,9 @@ public class GameGUIControler : MonoBehaviour {
 	}
 	
 	public void showGameFail(){
+		GameManager.isGameDialog=true;
+		GameManager.isGamePause=true;
+		CreateGUIPrefab(16);
 	}
 	
 	public void ShowSkill(){

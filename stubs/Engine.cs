@@ -99,6 +99,8 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
+            // Destroys asked between frames (by a host command, as at the end of the frame before) are done first.
+            DoDestroys();
             foreach (GameObject g in all.ToArray()) if (g.transform.parent == null) WakeTree(g);
             List<MonoBehaviour> live = Live();
             foreach (MonoBehaviour mb in live)
@@ -132,6 +134,18 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
+            DoDestroys();
+            if (PendingLevel != null)
+            {
+                string level = PendingLevel;
+                PendingLevel = null;
+                Out("scene loaded: " + level);
+                Load(() => SceneBuilder(level));
+            }
+        }
+
+        static void DoDestroys()
+        {
             while (destroyQueue.Count > 0)
             {
                 Object[] queue = destroyQueue.ToArray();
@@ -142,13 +156,6 @@ namespace UnityEngine
                     else if (o is Component c && !(c is Transform)) { c.destroyed = true; c.owner.components.Remove(c); }
                     else o.destroyed = true;
                 }
-            }
-            if (PendingLevel != null)
-            {
-                string level = PendingLevel;
-                PendingLevel = null;
-                Out("scene loaded: " + level);
-                Load(() => SceneBuilder(level));
             }
         }
 
