@@ -30,20 +30,21 @@ public static partial class Scenes
     /// may be bought (state 1) for 20 * slot gold, take 5 s to unlock, cost 50 to cast and cool 8 s.</summary>
     static void SkillTables(PlayingGUIManager pgm)
     {
-        foreach (var t in new[] {
-            (pgm.human_skillunlock, pgm.human_skillPrice, pgm.human_skillMakePrice, pgm.human_max_activetime, pgm.human_max_maketime),
-            (pgm.elves_skillunlock, pgm.elves_skillPrice, pgm.elves_skillMakePrice, pgm.elves_max_activetime, pgm.elves_max_maketime),
-            (pgm.orcs_skillunlock, pgm.orcs_skillPrice, pgm.orcs_skillMakePrice, pgm.orcs_max_activetime, pgm.orcs_max_maketime) })
+        SkillTable(pgm.human_skillunlock, pgm.human_skillPrice, pgm.human_skillMakePrice, pgm.human_max_activetime, pgm.human_max_maketime);
+        SkillTable(pgm.elves_skillunlock, pgm.elves_skillPrice, pgm.elves_skillMakePrice, pgm.elves_max_activetime, pgm.elves_max_maketime);
+        SkillTable(pgm.orcs_skillunlock, pgm.orcs_skillPrice, pgm.orcs_skillMakePrice, pgm.orcs_max_activetime, pgm.orcs_max_maketime);
+    }
+
+    static void SkillTable(int[] unlock, int[] price, int[] make, float[] unlockTime, float[] cooldown)
+    {
+        for (int i = 2; i < 12; i++)
         {
-            for (int i = 2; i < 12; i++)
-            {
-                if (t.Item2[i] != 0) continue;
-                if (t.Item1[i] == 0) t.Item1[i] = 1;
-                t.Item2[i] = 20 * i;
-                t.Item3[i] = 50;
-                t.Item4[i] = 5f;
-                t.Item5[i] = 8f;
-            }
+            if (price[i] != 0) continue;
+            if (unlock[i] == 0) unlock[i] = 1;
+            price[i] = 20 * i;
+            make[i] = 50;
+            unlockTime[i] = 5f;
+            cooldown[i] = 8f;
         }
     }
 
@@ -117,7 +118,7 @@ public static partial class Scenes
     static void UnitParts(initGame init)
     {
         var units = new List<GameObject>();
-        foreach (GameObject[] a in new[] { init.HumanPrefab, init.ElvesPrefab, init.OrcsPrefab, init.C, new[] { init.OrcsSkull } })
+        foreach (GameObject[] a in new[] { init.HumanPrefab, init.ElvesPrefab, init.OrcsPrefab, init.C })
             if (a != null) foreach (GameObject g in a) if (g != null) units.Add(g);
         foreach (GameObject g in units.ToArray())
         {
@@ -211,11 +212,12 @@ public static partial class Scenes
             Button(g, "ButtonClose", g, "OnClosedThis");
         });
         gui.GUIObjects[14] = Prefab("GameReward", g => Fill(g.AddComponent<RewardControler>()));
-        gui.GUIObjects[15] = Prefab("GameGift", g => Button(g, "ButtonClose", g, "OnClosed"));
+        gui.GUIObjects[15] = Prefab("GameGift", g => { });
     }
 
-    /// <summary>The skill panel's button (GameManager.ShowSkill); GameRunSkill on GameRun_Group: the five item buttons (UseSkill1..5) with their cooldown
-    /// sprites, counts and highlights, and the game-speed button.</summary>
+    /// <summary>The skill panel's button (GameManager.ShowSkill); GameRunSkill on GameRun_Group: the five
+    /// item buttons (UseSkill1..5) with their cooldown sprites, counts and highlights, and the game-speed
+    /// button.</summary>
     static void ItemBar(GameObject run, GameObject cam)
     {
         Button(run, "ButtonSkill", cam, "ShowSkill");
@@ -247,7 +249,7 @@ public static partial class Scenes
         items.maketime = new float[] { 0f, 10f, 10f, 10f, 10f };
     }
 
-    /// <summary>Tower slots and a map pickup on the lane, the weather, the ambient sounds under the camera
+    /// <summary>Tower slots and two map pickups (gold, mana) by the lane, the weather, the ambient sounds under the camera
     /// and the parallax background layer.</summary>
     static void WorldEffects(GameObject cam, initGame init)
     {

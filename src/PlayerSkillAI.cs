@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -15,9 +16,9 @@ public class PlayerSkillAI : MonoBehaviour
 	public GameObject AttackTarget;
 	public GameObject ElvesCallObject;
 
-	public int amount = 100;		//治疗量/伤害量
-	public float radius = 200f;		//范围（x方向）
-	public float duration = 5f;		//冰冻/护盾/毒的时间
+	public int amount = 100;		// hp healed or taken
+	public float radius = 200f;		// reach in x of the area skills
+	public float duration = 5f;		// seconds of freeze, shield or poison
 
 	private initGame init;
 	private bool isApplied = false;
@@ -96,18 +97,14 @@ public class PlayerSkillAI : MonoBehaviour
 			case 4:
 				if (target != null && target.curHp > 0)
 				{
-					CopyUnit(target);
+					CopyUnit();
 				}
 				break;
 			case 6:
+			case 9:
 			case 10:
 			case 12:
-			case 9:
 				HurtAllEnemy(amount);
-				if (SkillIndex == 9)
-				{
-					PoisonTime = 0;
-				}
 				break;
 			case 7:
 				if (target != null && target.curHp > 0)
@@ -124,7 +121,7 @@ public class PlayerSkillAI : MonoBehaviour
 	/// <summary>
 	/// The copy starts where the target stands, with full hp, walking the path on the player's side.
 	/// </summary>
-	void CopyUnit(EnemyAI target)
+	void CopyUnit()
 	{
 		GameObject copy = Instantiate(AttackTarget, AttackTarget.transform.position, AttackTarget.transform.rotation) as GameObject;
 		copy.transform.parent = init.GameParentPanel;
@@ -139,7 +136,6 @@ public class PlayerSkillAI : MonoBehaviour
 			copyAI.hurtObject[0].active = false;
 		}
 		copy.SendMessage("changepath", new int[] { init.selectpath, init.startpath, init.endpath });
-		GameOver.playerProduce++;
 	}
 
 	void HurtAllEnemy(int hp)
@@ -171,9 +167,9 @@ public class PlayerSkillAI : MonoBehaviour
 	/// <summary>
 	/// Living AI units (froceID 1) within radius of this object in x; EnemyID 7 is never a target.
 	/// </summary>
-	System.Collections.Generic.List<EnemyAI> EnemyInRadius()
+	List<EnemyAI> EnemyInRadius()
 	{
-		System.Collections.Generic.List<EnemyAI> list = new System.Collections.Generic.List<EnemyAI>();
+		List<EnemyAI> list = new List<EnemyAI>();
 		GameObject[] temp = GameObject.FindGameObjectsWithTag("Player");
 		foreach (GameObject g in temp)
 		{

@@ -49,7 +49,7 @@ public class SkillTests
     static void Tap(Vector3 world)
     {
         Vector3 p = Camera.main.WorldToScreenPoint(world);
-        TestGame.Do("tap " + p.x + " " + p.y, "run 0.1");
+        TestGame.Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", p.x, p.y), "run 0.1");
     }
 
     static float Cooldown(int slot) { return Pgm.skilltarget.First(b => b != null && b.GetComponent<UISkillCooling>().skillindex == slot).GetComponent<UISkillCooling>().now_time; }
@@ -202,14 +202,18 @@ public class SkillTests
         Assert.InRange(Castle.playerMp, mp + 80, mp + 85);
         Assert.Null(TestGame.Find("ScenceGold"));
 
+        // The layer moves a quarter of the camera's way; the gunner, now off screen, stops animating.
         Transform layer = TestGame.Find("BackGround_Far").transform;
         float x = layer.position.x;
+        Assert.True(gunner.GetComponent<SkeletonAnimation>().isUpdata);
         TestGame.Do("drag 700 100");
         Assert.Equal(x + 600 / 4f, layer.position.x, 1);
+        Assert.False(gunner.GetComponent<SkeletonAnimation>().isUpdata);
 
+        // The first leaves fall within 15 minutes and go within 10 more.
         int most = 0, before = 0;
         bool went = false;
-        for (int t = 0; t < 30; t++)
+        for (int t = 0; t < 60; t++)
         {
             TestGame.Do("run 30");
             int now = Count<WeatherSystemObject>();
@@ -219,6 +223,7 @@ public class SkillTests
         }
         Assert.True(most > 0);
         Assert.True(went);
+        Assert.Equal("EffectClip0", TestGame.Find("EffectSource0").GetComponent<AudioSource>().lastPlayed.name);
     }
 
     [Fact]
@@ -262,7 +267,7 @@ public class SkillTests
     }
 
     [Fact]
-    public void AreaSkillsFreezeAndPoisonOnlyTheEnemiesInTheirRadius()
+    public void AreaSkillsFreezeStrikeAndPoisonOnlyTheEnemiesInTheirRadius()
     {
         Battle(Human);
         Buy(8);
@@ -274,6 +279,17 @@ public class SkillTests
         Assert.False(Shows(own, 3));
         TestGame.Do("run 6");
         Assert.False(Shows(near, 3));
+
+        // Arrows strike where the lane is tapped; the call puts a golem of the player's side there.
+        Battle(Elves);
+        Buy(2, 9);
+        EnemyAI target = Unit(Init.HumanPrefab[3], 1, 500);
+        TestGame.Do("send 2 OnClick");
+        Tap(target.transform.position);
+        Assert.Equal(target.maxHp - 120, target.curHp);
+        TestGame.Do("send 9 OnClick");
+        Tap(new Vector3(300, 100, 1));
+        Assert.Equal(0, TestGame.Find("ElvesGolem").GetComponent<EnemyAI>().froceID);
 
         Battle(Orcs);
         Buy(4);
