@@ -218,7 +218,9 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(Any | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = t.Assembly == engine || f.IsPublic || f.IsDefined(typeof(SerializeField));
+#pragma warning disable SYSLIB0050 // [NonSerialized] is what Unity's serializer honours
                     if (!serialized || f.IsNotSerialized || f.IsInitOnly) continue;
+#pragma warning restore SYSLIB0050
                     f.SetValue(to, Copy(f.GetValue(from), map));
                 }
             }
