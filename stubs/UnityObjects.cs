@@ -39,7 +39,6 @@ namespace UnityEngine
         public Renderer renderer { get { return owner.renderer; } }
         public Collider collider { get { return owner.collider; } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
         public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return owner.GetComponentsInChildren<T>(); }
@@ -56,7 +55,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class GameObject : Object
@@ -67,7 +65,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -205,8 +202,6 @@ namespace UnityEngine
                 position = world;
             }
         }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         /// <summary>World position: children follow their parent's position (scale and rotation are not applied).</summary>
@@ -251,8 +246,8 @@ namespace UnityEngine
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
         /// <summary>2D test (x, y), as the side-scrolling game uses it.</summary>
-        public bool Contains(Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y; }
         public bool Intersects(Bounds b) { return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y; }
+        public bool Contains(Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y; }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -276,7 +271,6 @@ namespace UnityEngine
         public AudioClip lastPlayed;
         public void Play() { isPlaying = clip != null; lastPlayed = clip; }
         public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip c) { lastPlayed = c; }
     }
 }

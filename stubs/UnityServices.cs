@@ -57,14 +57,13 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Backspace, Escape, Home, Menu }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { Backspace, Escape, Home }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
         public TouchPhase phase;
         public Vector2 position;
-        public int fingerId;
     }
 
     /// <summary>Keys and touches are set by the host for the next frame.</summary>
@@ -78,7 +77,6 @@ namespace UnityEngine
         public static void QueueTouches(params Touch[] touchesOfOneFrame) { frames.Enqueue(touchesOfOneFrame); current = frames.Peek(); }
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
         public static Touch[] touches { get { return current; } }
-        public static int touchCount { get { return current.Length; } }
 
         internal static void NextFrame()
         {
