@@ -42,13 +42,9 @@ public static partial class Scenes
         BattleMine("PlayerGold", 0, 350, mapIcon);
         BattleMine("EnemyGold", 1, 2050, mapIcon);
 
-        init.HumanPrefab = BattleRace("Human", 9, mapIcon, new[] { "Peasant", "Footman", "Gunner", "Paladin", "Chariot" },
-            new[] { "SkillLight", "SkillFlash", "SkillSnow", "Tower" });
-        init.ElvesPrefab = BattleRace("Elves", 10, mapIcon, new[] { "Peasant", "Near", "Far", "Druid", "Panda" },
-            new[] { "SkillInvincible", "SkillCopy", "SkillCall", "SkillArrows", "Tower" });
-        init.OrcsPrefab = BattleRace("Orcs", 9, mapIcon, new[] { "Peasant", "Near", "Far", "Behemoth", "Witchdoctor" },
-            new[] { "SkillSacrifice", "SkillTrap", "SkillPoisonbomb", "Tower" });
-        init.C = new[] { Prefab("ItemStone", g => { }), Prefab("ItemFire", g => { }) };
+        init.HumanPrefab = BattleRace("Human", 9, mapIcon, new[] { "Peasant", "Footman", "Gunner", "Paladin", "Chariot" });
+        init.ElvesPrefab = BattleRace("Elves", 10, mapIcon, new[] { "Peasant", "Near", "Far", "Druid", "Panda" });
+        init.OrcsPrefab = BattleRace("Orcs", 9, mapIcon, new[] { "Peasant", "Near", "Far", "Behemoth", "Witchdoctor" });
         init.GoldAnimation = BattleMoney(cam, "GoldAnimation");
         init.MpAnimation = BattleMoney(cam, "MpAnimation");
 
@@ -62,7 +58,6 @@ public static partial class Scenes
         GameGUIControler gui = guiObject.AddComponent<GameGUIControler>();
         gui.GUIParent = Obj("Panel", guiObject).transform;
         gui.UICamera = uiCamera;
-        gui.SkillObject = new[] { Prefab("ItemIce", g => { }), Prefab("ItemFireDisk", g => { }) };
 
         GameObject run = Obj("GameRun_Group", guiObject);
         PlayingGUIManager pgm = BattleRunGroup(run, cam, init, uiCamera);
@@ -72,8 +67,9 @@ public static partial class Scenes
 
         over.GamePassStype = BattlePassType[level - 1];
         over.GamePassParameter = BattlePassParameter[level - 1];
-        // The trap goal counts the enemy race's near unit.
-        over.GamePassParameter1 = GameManager.EnenmySelectForce * 10 + 1;
+        // The trap goal counts the near unit of the enemy's race (EnenmySelectForce 1 Elves, 2 Orcs).
+        GameObject[] enemyRace = new[] { init.HumanPrefab, init.ElvesPrefab, init.OrcsPrefab }[GameManager.EnenmySelectForce];
+        over.GamePassParameter1 = enemyRace[1].GetComponent<EnemyAI>().AllEnemyID;
         over.GameRunUI = run;
         over.playercastle = init.playerCastle;
         over.enemycastle = init.enemyCastle;
@@ -126,8 +122,8 @@ public static partial class Scenes
     }
 
     /// <summary>The race's units 0..4 (peasant, near, far, large, assist: hp, attack, defence, range,
-    /// attack time, speed; the far and assist units shoot), then placeholders for its skill prefabs.</summary>
-    static GameObject[] BattleRace(string race, int size, GameObject mapIcon, string[] units, string[] skills)
+    /// attack time, speed; the far and assist units shoot); its skills and tower follow (BattleSkillPrefabs.cs).</summary>
+    static GameObject[] BattleRace(string race, int size, GameObject mapIcon, string[] units)
     {
         int force = race == "Human" ? 0 : race == "Orcs" ? 1 : 2;
         int[] hp = { 60, 200, 120, 400, 260 }, attack = { 0, 20, 25, 35, 30 }, defence = { 0, 2, 0, 5, 2 };
@@ -157,7 +153,6 @@ public static partial class Scenes
                 ai.hurtObject = new GameObject[6];
             });
         }
-        for (int i = 0; i < skills.Length; i++) a[units.Length + i] = Prefab(race + skills[i], g => { });
         return a;
     }
 
@@ -257,7 +252,7 @@ public static partial class Scenes
     }
 
     /// <summary>GameGUIControler's screens: 1 pause, 5 result, 6 confirm dialog, 7..11 dialogs,
-    /// 12 backdrop, 16 fail shop; 2..4 and 13..15 are the skill panels' (placeholders here).</summary>
+    /// 12 backdrop, 16 fail shop; 2..4 and 13..15 are the skill panels' (BattleSkillPrefabs.cs).</summary>
     static GameObject[] BattlePrefabs(GameObject guiObject, GameObject cam)
     {
         var p = new GameObject[17];
@@ -273,8 +268,6 @@ public static partial class Scenes
             Button(g, "ButtonRestart", cam, "GameRestart");
             Button(g, "ButtonMenu", cam, "Back_MainMenu");
         });
-        string[] panels = { "HumanSkill_Group", "ElvesSkill_Group", "OrcsSkill_Group" };
-        for (int i = 0; i < 3; i++) p[2 + i] = Prefab(panels[i], g => { });
         p[5] = Prefab("GamePass", g =>
         {
             g.AddComponent<AudioSource>();
@@ -283,13 +276,15 @@ public static partial class Scenes
             pass.box.size = new Vector3(800, 480, 1);
             UIButtonMessage click = g.AddComponent<UIButtonMessage>();
             click.functionName = "Onclick";
-            pass.WinAnimation = BattleResult(g, "WinAnimation", 1);
-            pass.WinObject = Obj("WinObject", g);
+            // The result's widgets sit under a panel, which the level-3 notice hides.
+            GameObject panel = Obj("ResultPanel", g);
+            pass.WinAnimation = BattleResult(panel, "WinAnimation", 1);
+            pass.WinObject = Obj("WinObject", panel);
             pass.GoldAnimation = BattleResult(pass.WinObject, "GoldAnimation", 0);
             pass.ScoreAnimation = BattleResult(pass.WinObject, "ScoreAnimation", 0);
             pass.GoldNum = Label(pass.GoldAnimation.gameObject, "GoldNum");
             pass.ScoreNum = Label(pass.ScoreAnimation.gameObject, "ScoreNum");
-            pass.GameCensusObject = Obj("GameCensusObject", g);
+            pass.GameCensusObject = Obj("GameCensusObject", panel);
             GameObject census = pass.GameCensusObject;
             pass.PlayerProduceLable = Label(census, "PlayerProduceLable");
             pass.PlayerProduce = Label(census, "PlayerProduce");
@@ -307,9 +302,6 @@ public static partial class Scenes
         p[6] = Prefab("SureDialog", g => Dialog(g));
         for (int i = 7; i <= 11; i++) p[i] = Prefab("Dialog" + (i - 6), g => Dialog(g));
         p[12] = Prefab("ShowBlack", g => { });
-        p[13] = Prefab("GameRunShop", g => { });
-        p[14] = Prefab("GameReward", g => { });
-        p[15] = Prefab("GameGift", g => { });
         p[16] = Prefab("GameFailShop", g =>
         {
             g.AddComponent<GameFailShop>();

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,7 +12,6 @@ public static partial class Scenes
         GameObject cam = GameObject.Find("Main Camera");
         GameObject guiObject = GameObject.Find("GameGUIControler");
         GameObject run = GameObject.Find("GameRun_Group");
-        if (cam == null || guiObject == null || run == null) return;
         initGame init = cam.GetComponent<initGame>();
         GameGUIControler gui = guiObject.GetComponent<GameGUIControler>();
         PlayingGUIManager pgm = run.GetComponent<PlayingGUIManager>();
@@ -67,31 +65,21 @@ public static partial class Scenes
     static void EffectPrefabs(initGame init, GameGUIControler gui)
     {
         GameObject golem = Copy(init.ElvesPrefab, 1, "ElvesGolem");
-        init.HumanPrefab = Grow(init.HumanPrefab, 9);
         init.HumanPrefab[5] = Effect("HumanSkillLight", 150, 0, 0);
         init.HumanPrefab[6] = Effect("HumanSkillFlash", 200, 0, 0);
         init.HumanPrefab[7] = Effect("HumanSkillSnow", 0, 250, 5);
         init.HumanPrefab[8] = Tower(init.HumanPrefab, "HumanTower");
-        init.ElvesPrefab = Grow(init.ElvesPrefab, 10);
         init.ElvesPrefab[5] = Effect("ElvesSkillInvincible", 0, 0, 8);
         init.ElvesPrefab[6] = Effect("ElvesSkillCopy", 0, 0, 0);
         init.ElvesPrefab[7] = Effect("ElvesSkillCall", 0, 0, 0, golem);
         init.ElvesPrefab[8] = Effect("ElvesSkillArrows", 120, 250, 0);
         init.ElvesPrefab[9] = Tower(init.ElvesPrefab, "ElvesTower");
-        init.OrcsPrefab = Grow(init.OrcsPrefab, 9);
         init.OrcsPrefab[5] = Effect("OrcsSkillSacrifice", 0, 0, 0);
         init.OrcsPrefab[6] = Effect("OrcsSkillTrap", 0, 0, 0);
         init.OrcsPrefab[7] = Effect("OrcsSkillPoisonbomb", 30, 250, 5);
         init.OrcsPrefab[8] = Tower(init.OrcsPrefab, "OrcsTower");
         init.C = new[] { Effect("ItemStone", 0, 0, 0, Copy(init.HumanPrefab, 3, "StoneGolem")), Effect("ItemFire", 300, 300, 0) };
         gui.SkillObject = new[] { Effect("ItemIce", 0, 400, 8), Effect("ItemFireDisk", 500, 400, 0) };
-    }
-
-    static GameObject[] Grow(GameObject[] a, int n)
-    {
-        var b = new GameObject[Math.Max(n, a == null ? 0 : a.Length)];
-        if (a != null) Array.Copy(a, b, a.Length);
-        return b;
     }
 
     /// <summary>A copy of one of the race's unit prefabs under another name, itself a prefab.</summary>
@@ -119,7 +107,7 @@ public static partial class Scenes
     {
         var units = new List<GameObject>();
         foreach (GameObject[] a in new[] { init.HumanPrefab, init.ElvesPrefab, init.OrcsPrefab, init.C })
-            if (a != null) foreach (GameObject g in a) if (g != null) units.Add(g);
+            units.AddRange(a);
         foreach (GameObject g in units.ToArray())
         {
             PlayerSkillAI s = g.GetComponent<PlayerSkillAI>();
@@ -129,11 +117,11 @@ public static partial class Scenes
         {
             EnemyAI ai = g.GetComponent<EnemyAI>();
             if (ai == null) continue;
-            if (g.GetComponent<GameControlerFPS>() == null && g.GetComponent<SkeletonAnimation>() != null) g.AddComponent<GameControlerFPS>();
+            if (g.GetComponent<GameControlerFPS>() == null) g.AddComponent<GameControlerFPS>();
             Markers(ai, true);
         }
         foreach (CastleAI castle in new[] { init.playerCastle, init.enemyCastle })
-            if (castle != null && castle.GetComponent<EnemyAI>() != null) Markers(castle.GetComponent<EnemyAI>(), false);
+            Markers(castle.GetComponent<EnemyAI>(), false);
     }
 
     /// <summary>A unit's icons, all inactive: HurtID 0 the target marker (hurtObject[0]; none on a castle),
@@ -179,15 +167,15 @@ public static partial class Scenes
     /// their price label, sprites, checkbox and locked animation; 13 the in-battle shop, 14 reward, 15 gift.</summary>
     static void SkillPanels(GameGUIControler gui, PlayingGUIManager pgm)
     {
-        if (gui.GUIObjects == null || gui.GUIObjects.Length < 17) gui.GUIObjects = Grow(gui.GUIObjects, 17);
         // Force 0, 2 and 1 show screens 2, 3 and 4.
         string[] names = { "HumanSkill_Group", "ElvesSkill_Group", "OrcsSkill_Group" };
         for (int f = 0; f < 3; f++)
             gui.GUIObjects[2 + f] = Prefab(names[f], g =>
             {
                 UI_Skill panel = g.AddComponent<UI_Skill>();
-                panel.ButtonList = new GameObject[11];
-                for (int i = 0; i < 11; i++)
+                // The Orcs panel's eleventh entry is a spare: it holds ten buttons.
+                panel.ButtonList = new GameObject[f == 2 ? 10 : 11];
+                for (int i = 0; i < panel.ButtonList.Length; i++)
                 {
                     GameObject b = Button(g, (i + 1).ToString(), g, "OnClickOK");
                     b.AddComponent<UICheckbox>().eventReceiver = g;

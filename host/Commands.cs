@@ -65,16 +65,20 @@ public static class Commands
                 default: Engine.Out("unknown command " + w[0]); break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+        catch (Exception e)
         {
             Engine.Out("bad command: " + e.Message);
         }
         return true;
     }
 
+    /// <summary>The platform's answers (stubs/Leaderboard.cs): no button sends them.</summary>
+    static readonly string[] PlatformAnswers = { "finishPri", "finishUpdate", "finishInputName", "finishShare", "IsCloseScore" };
+
     /// <summary>SendMessage to the active object of that name, as an NGUI button does, then one frame.</summary>
     public static void Send(string objectName, string[] methodAndArg)
     {
+        if (PlatformAnswers.Contains(methodAndArg[0])) { Engine.Out(methodAndArg[0] + " is the platform's answer, not a button: refused"); return; }
         GameObject g = GameObject.Find(objectName);
         if (g == null) { Engine.Out("no active object " + objectName); return; }
         string method = methodAndArg[0];
@@ -158,7 +162,8 @@ public static class Commands
         string spec = w[w.Length - 1];
         int dot = spec.LastIndexOf('.');
         string typeName = spec.Substring(0, dot), member = spec.Substring(dot + 1);
-        type = typeof(GUIControler).Assembly.GetType(typeName) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + typeName);
+        type = typeof(GUIControler).Assembly.GetType(typeName) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + typeName)
+            ?? typeof(GameObject).Assembly.GetType(typeName);
         if (type == null) return "no type " + typeName;
         if (w.Length > 1)
         {

@@ -112,10 +112,10 @@ public class CastleAI : MonoBehaviour
         switch (GameManager.EnenmySelectForce)
         {
             case 1:
-                prefabs = init.OrcsPrefab;
+                prefabs = init.ElvesPrefab;
                 break;
             case 2:
-                prefabs = init.ElvesPrefab;
+                prefabs = init.OrcsPrefab;
                 break;
             default:
                 prefabs = init.HumanPrefab;

@@ -71,6 +71,20 @@ public class EnemyAI : MonoBehaviour
             normalSkin = skeletonAnimation.skeleton.skin.name;
         }
         init = Camera.mainCamera.GetComponent<initGame>();
+        // The ready screen's boosts, 5% a level: the player's army attacks and defends more, the
+        // enemy's attacks less.
+        if (EnemyID != 6)
+        {
+            if (froceID == 0)
+            {
+                attack = attack * (100 + 5 * ReadyControler.CurAttackLevel) / 100;
+                defence = defence * (100 + 5 * ReadyControler.CurDefLevel) / 100;
+            }
+            else
+            {
+                attack = attack * (100 - 5 * ReadyControler.CurEnemyAttackLevel) / 100;
+            }
+        }
         if (mapShow != null)
         {
             uimap = Instantiate(mapShow) as GameObject;
@@ -129,6 +143,12 @@ public class EnemyAI : MonoBehaviour
         if (GameManager.isGamePause || ScriptGlobleDate.ScriptIsRunning || PlayingGUIManager.IsInTeaching)
         {
             return;
+        }
+        // A hit shows the bar icon (sethurt 5), whose Start hides its bar: the bar then shows.
+        GameHurtIcon bar = HurtIcon(5);
+        if (bar != null && bar.gameObject.active && bar.GetComponentsInChildren<UISprite>().Length == 0)
+        {
+            bar.setHPVisible(true);
         }
         if (isDie)
         {

@@ -114,6 +114,7 @@ public class GameGUIControler : MonoBehaviour {
 					{
 						ClosePause();
 						GameManager.isGamePause = false;
+						gameManager.isShowSkill = false;
 					}
 				break;
 			}

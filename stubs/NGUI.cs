@@ -55,9 +55,17 @@ public class UICheckbox : MonoBehaviour
     public string functionName = "OnActivate";
     public bool isChecked;
 
+    /// <summary>Tells its receiver of its state once as it starts, as a click does.</summary>
+    void Start() { Notify(); }
+
     void OnClick()
     {
         isChecked = true;
+        Notify();
+    }
+
+    void Notify()
+    {
         current = this;
         if (eventReceiver != null) eventReceiver.SendMessage(functionName, isChecked, SendMessageOptions.DontRequireReceiver);
         current = null;

@@ -211,7 +211,10 @@ public class ServiceTests
     public void FailedUploadClosesWithoutTheScoreScreen()
     {
         TestGame.Start();
-        TestGame.Do("run 1", "send GameUI Game_Score", "send GameScore GetScore", "run 1.2", "send GameUI finishUpdate 0");
+        TestGame.Do("run 1", "send GameUI Game_Score", "send GameScore GetScore", "run 1.2");
+        // The platform answers a failed upload.
+        TestGame.Find("GameUI").SendMessage("finishUpdate", "0");
+        TestGame.Do("run 0.1");
         Assert.Null(TestGame.Find("Upload"));
         Assert.Equal("500名之后", Panel<GameScoreControler>("GameScore").MyScoreRank.text);
         Assert.False(GameManager.isGameDialog);
