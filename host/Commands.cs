@@ -61,7 +61,11 @@ public static class Commands
                     Engine.Out("key " + w[1]);
                     break;
                 case "show": Engine.Out(Show(w.Length > 1 ? line.Trim().Substring(5) : null)); break;
-                case "get": Engine.Out(Get(w.Skip(1).ToArray())); break;
+                case "get":
+                    string rest = line.Trim().Substring(4).Trim();
+                    int cut = rest.LastIndexOf(' ');
+                    Engine.Out(Get(cut < 0 ? new[] { rest } : new[] { rest.Substring(0, cut).Trim(), rest.Substring(cut + 1) }));
+                    break;
                 default: Engine.Out("unknown command " + w[0]); break;
             }
         }
@@ -79,6 +83,8 @@ public static class Commands
     public static void Send(string objectName, string[] methodAndArg)
     {
         if (PlatformAnswers.Contains(methodAndArg[0])) { Engine.Out(methodAndArg[0] + " is the platform's answer, not a button: refused"); return; }
+        // A click reaches the scene inside a frame, after the Starts of what it may reach.
+        while (Engine.StartPending()) { }
         GameObject g = GameObject.Find(objectName);
         if (g == null) { Engine.Out("no active object " + objectName); return; }
         string method = methodAndArg[0];

@@ -571,6 +571,7 @@ public class GUIControler : MonoBehaviour
         }
 
         GameManager.EnenmyAILevel = UnityEngine.Random.Range(0,3);
+        GameSelectLevel = UnityEngine.Random.Range(31,37);
         ShowReady();
     }
 

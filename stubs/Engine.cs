@@ -103,12 +103,7 @@ namespace UnityEngine
             DoDestroys();
             foreach (GameObject g in all.ToArray()) if (g.transform.parent == null) WakeTree(g);
             List<MonoBehaviour> live = Live();
-            foreach (MonoBehaviour mb in live)
-            {
-                if (mb.started || !Runs(mb)) continue;
-                mb.started = true;
-                Call(mb, "Start");
-            }
+            StartPending(live);
             foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) Call(mb, "Update");
             foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) Call(mb, "LateUpdate");
             foreach (var co in coroutines.ToArray())
@@ -119,6 +114,20 @@ namespace UnityEngine
             }
             EndOfFrame();
             Input.NextFrame();
+        }
+
+        /// <summary>Starts the live behaviours not yet started, as a frame does before its updates (and so
+        /// before the input it hands on).</summary>
+        public static bool StartPending(List<MonoBehaviour> live = null)
+        {
+            bool any = false;
+            foreach (MonoBehaviour mb in live ?? Live())
+            {
+                if (mb.started || !Runs(mb)) continue;
+                mb.started = any = true;
+                Call(mb, "Start");
+            }
+            return any;
         }
 
         static List<MonoBehaviour> Live()

@@ -133,11 +133,12 @@ namespace UnityEngine
         public static void Reload() { values = null; }
         static void Set(string key, object v)
         {
-            Values[key] = JsonSerializer.SerializeToElement(v);
+            // A null key reaches the engine as an empty one (a save with no slot chosen: network play).
+            Values[key ?? ""] = JsonSerializer.SerializeToElement(v);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static bool HasKey(string key) { return Values.ContainsKey(key ?? ""); }
         public static void DeleteKey(string key) { if (Values.Remove(key)) File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
         public static int GetInt(string key, int defaultValue = 0)
         {
@@ -146,7 +147,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value); }
         public static string GetString(string key, string defaultValue = "")
         {
-            return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
+            return Values.TryGetValue(key ?? "", out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
         }
         public static void SetString(string key, string value) { Set(key, value); }
     }

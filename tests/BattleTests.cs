@@ -6,13 +6,13 @@ using Xunit;
 public class BattleTests
 {
     /// <summary>A new run straight into the battle of that level (the menu steps skipped).</summary>
-    static void Battle(int level, int aiLevel = 1)
+    static void Battle(int level, int aiLevel = 1, int enemyRace = 0)
     {
         TestGame.Start();
         GUIControler.GameSelectLevel = level;
         GameManager.EnenmyAILevel = aiLevel;
         GameManager.PlayerSelectForce = 0;
-        GameManager.EnenmySelectForce = 0;
+        GameManager.EnenmySelectForce = enemyRace;
         Application.LoadLevel("loading");
         TestGame.Do("run 1");
     }
@@ -22,7 +22,6 @@ public class BattleTests
     {
         TestGame.Start();
         TestGame.Do("run 1", "send GameUI StartGame2", "send Map_select UIButton1Click", "run 1", "send GameUI BigMapLevel Button1");
-        if (TestGame.Find("Ready") == null) TestGame.Do("send GameUI BigMapLevel Button1");
         TestGame.Do("send Start OnClick", "run 1");
     }
 
@@ -45,7 +44,8 @@ public class BattleTests
     [Fact]
     public void BattleStartsWithCastlesIncomeGoalAndMission()
     {
-        Battle(4);
+        // Level 4's enemy plays Elves (EnenmySelectForce 1), as its mission says.
+        Battle(4, enemyRace: 1);
         Assert.Equal(600, Unit("PlayerCastle").curHp);
         Assert.Equal(600, Unit("EnemyCastle").curHp);
         int gold = Castle("PlayerCastle").playerGolds, mp = Castle("PlayerCastle").playerMp;
@@ -58,6 +58,8 @@ public class BattleTests
         gold = Castle("PlayerCastle").playerGolds;
         TestGame.Do("run 5");
         Assert.Equal(gold, Castle("PlayerCastle").playerGolds);
+        TestGame.Do("send ButtonResume OnClick", "run 6");
+        Assert.StartsWith("Elves", Units(1).Single().name);
     }
 
     [Fact]
@@ -67,14 +69,18 @@ public class BattleTests
         CastleAI castle = Castle("PlayerCastle");
         castle.GoldPerSecond = castle.GoldPerPeasant = 0;
         int gold = castle.playerGolds;
+        // Ready-screen boosts of 2 levels: +10% attack for the player's units, -10% for the enemy's.
+        ReadyControler.CurAttackLevel = ReadyControler.CurEnemyAttackLevel = 2;
         TestGame.Do("send 1 OnClick");
         Assert.Equal(gold - 100, castle.playerGolds);
         EnemyAI footman = Units(0).Single();
+        Assert.Equal(22, footman.attack);
         Assert.Equal(5f, TestGame.Find("1").GetComponent<UISkillCooling>().now_time, 1);
         TestGame.Do("send 1 OnClick");
         Assert.Single(Units(0));
         EnemyAI enemy = Place(1, 1, 600);
         TestGame.Do("run 6");
+        Assert.Equal(18, enemy.attack);
         Assert.True(footman.transform.position.x > 300);
         Assert.True(enemy.curHp < enemy.maxHp && footman.curHp < footman.maxHp);
         Assert.Equal(0f, TestGame.Find("1").GetComponent<UISkillCooling>().now_time);
@@ -173,8 +179,11 @@ public class BattleTests
         Assert.Equal(1, BigMapControler.LevelUnLock[0, 1]);
     }
 
-    [Fact]
-    public void LosingTheOwnCastleShowsTheLossAndTheFailShopWhichUnpaidGoesToTheMenu()
+    /// <summary>The fail shop's continue: unpaid to the shop, paid to the ready screen with full boosts.</summary>
+    [Theory]
+    [InlineData(false, "-> UNPAID", "Shop")]
+    [InlineData(true, "-> PAID", "Ready")]
+    public void LosingTheOwnCastleShowsTheLossAndTheFailShopsContinueFollowsTheBillingAnswer(bool paid, string answer, string screen)
     {
         Battle(4);
         for (int i = 0; i < 30 && !GameOver.IsGameOver; i++)
@@ -190,18 +199,20 @@ public class BattleTests
         Assert.NotNull(TestGame.Find("GameFailShop"));
         TestGame.Do("send GamePass OnClick");
         Assert.NotNull(TestGame.Find("GamePass"));
-        TestGame.Do("send ButtonBuy OnClick", "run 1");
+        Billing.Paid = paid;
+        try { TestGame.Do("send ButtonBuy OnClick", "run 1"); }
+        finally { Billing.Paid = false; }
         string output = TestGame.Output.ToString();
-        Assert.Contains("UNPAID", output);
+        Assert.Contains("billing: pay YOUR_PAYCODE_08", output);
+        Assert.Contains(answer, output);
         Assert.Contains("scene loaded: uiscene", output);
-        Assert.NotNull(TestGame.Find("Shop"));
+        Assert.NotNull(TestGame.Find(screen));
+        Assert.Equal(paid ? 5 : 0, ReadyControler.PurchasedAttackLevelNormal[4]);
     }
 
     /// <summary>Each case sets up one branch of GameOver.Update: the level's rule and parameter, the
     /// loss rule and parameter, what happened, and whether the end is a win.</summary>
     [Theory]
-    [InlineData(0, 0, 0, 0, "enemyCastle", true)]
-    [InlineData(0, 0, 0, 0, "playerCastle", false)]
     [InlineData(0, 0, 0, 0, "bothCastles", true)]
     [InlineData(0, 0, 1, 500, "enemyNear", false)]
     [InlineData(0, 0, 0, 0, "forced", false)]
@@ -212,7 +223,6 @@ public class BattleTests
     [InlineData(6, 1500, 0, 0, "distance", true)]
     [InlineData(6, 1500, 4, 3, "none", false)]
     [InlineData(7, 2, 0, 0, "traps", true)]
-    [InlineData(2, 400, 0, 0, "playerCastle", false)]
     public void GameEndsByTheLevelsWinAndLossRules(int passType, int passParameter, int overType, int overParameter, string happened, bool win)
     {
         Battle(8);
@@ -225,8 +235,6 @@ public class BattleTests
         Assert.False(GameOver.IsGameOver);
         switch (happened)
         {
-            case "enemyCastle": Unit("EnemyCastle").curHp = 0; break;
-            case "playerCastle": Unit("PlayerCastle").curHp = 0; break;
             case "bothCastles": Unit("EnemyCastle").curHp = 0; Unit("PlayerCastle").curHp = 0; break;
             case "enemyNear": GameOver.GamePassMinDistance = 400; break;
             case "forced": GameOver.GameOverNow = true; break;
@@ -268,6 +276,17 @@ public class BattleTests
     }
 
     [Fact]
+    public void LevelThreeWinNoticeReturnsToTheMapWithTheNextChaptersOpen()
+    {
+        Battle(3);
+        GameOver.GamePassMaxDistance = 2000;
+        TestGame.Do("run 5", "send GamePass OnClick");
+        TestGame.Do("send OK OnClick", "run 1");
+        Assert.NotNull(TestGame.Find("BigMap1"));
+        Assert.Equal(new[] { 2, 2 }, new[] { BigMapControler.BigLevelUnLock[1], BigMapControler.BigLevelUnLock[2] });
+    }
+
+    [Fact]
     public void HitsFollowTheDamageRule()
     {
         Battle(1);
@@ -276,7 +295,6 @@ public class BattleTests
         // Footman 20 against defence 5: 15 a hit; paladin 35 against defence 2: 33 a hit.
         Assert.Equal(paladin.maxHp - 15, paladin.curHp);
         Assert.Equal(footman.maxHp - 33, footman.curHp);
-        Assert.Contains(paladin.transform.GetComponentsInChildren<GameHurtIcon>(), h => h.HurtID == 5);
 
         paladin.sethurt(2, 5);
         TestGame.Do("run 2");

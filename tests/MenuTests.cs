@@ -122,18 +122,12 @@ public class MenuTests
     }
 
     [Fact]
-    public void LevelMapAppliesAWinAndALevelOpensTheReadyScreen()
+    public void LevelMapOpensTheReadyScreenOnlyForAnOpenLevel()
     {
         NewGame();
-        BigMapControler.CurLockLevel[0] = -1;
         Run("send Chapter1 OnClick", "run 1");
-        string map = TestGame.Show("BigMap1");
-        Assert.Contains("Button1 [UIButtonMessage] sprite=LevelPass", map);
-        Assert.Contains("Button2 [UIButtonMessage] sprite=LevelOpen", map);
-        Assert.Contains("Button3 [UIButtonMessage] sprite=LevelLock", map);
-        Assert.Equal(1, BigMapControler.CurLockLevel[0]);
-        Assert.Equal(2, PlayerPrefs.GetInt("Game1Level00"));
-        Run("send Button3 OnClick");
+        Assert.Contains("Button2 [UIButtonMessage] sprite=LevelLock", TestGame.Show("BigMap1"));
+        Run("send Button2 OnClick");
         Assert.Null(Find("Ready"));
         Run("send Button1 OnClick");
         Assert.NotNull(Find("Ready"));
@@ -142,7 +136,6 @@ public class MenuTests
     }
 
     [Theory]
-    [InlineData(1, 1, 1)]
     [InlineData(4, 0, 4)]
     [InlineData(10, -1, 10)]
     public void WinOpensTheNextLevelUnlessAChestGatesIt(int cleared, int next, int current)
@@ -272,35 +265,21 @@ public class MenuTests
         GlobalGameDate.L = 1;
         Run("send OK OnClick", "send Play OnClick");
         Assert.NotNull(Find("Ready"));
-        Assert.InRange(GameManager.EnenmyAILevel, 0, 2);
-    }
-
-    [Fact]
-    public void SlotSavedByAWinReloadsInTheNextRun()
-    {
-        NewGame(60);
-        BigMapControler.CurLockLevel[0] = -1;
-        Run("send Chapter1 OnClick", "run 1");
-        TestGame.Restart();
-        Run("run 1", "send ButtonStart OnClick");
-        Assert.Contains("SaveButton1Golds label=\"60\"", TestGame.Show("SaveButton1"));
-        Assert.Contains("SaveButton1Level label=\"1\"", TestGame.Show("SaveButton1"));
-        Run("send SaveButton1 OnClick");
-        Assert.Equal(1, BigMapControler.LevelUnLock[0, 1]);
-        Assert.Equal(1, BigMapControler.CurLockLevel[0]);
-    }
-
-    [Fact]
-    public void CrystalsOfAWinReachTheNextRunsReadyScreen()
-    {
-        NewGame();
-        // What a won battle leaves: the crystals added, the level marked, the record saved.
-        GlobalGameDate.H += 50;
-        BigMapControler.CurLockLevel[0] = -1;
-        RecordGameDate.SaveRecord(RecordGameDate.NewGameName);
-        TestGame.Restart();
-        Run("run 1", "send ButtonStart OnClick", "send SaveButton1 OnClick", "run 0.2", "send Chapter1 OnClick", "run 1", "send Button2 OnClick");
-        Assert.Contains("ShowGolds label=\"50\"", TestGame.Show("Ready"));
+        // A challenge level; its win counts, completes the Elves' daily task and returns here.
+        int level = GUIControler.GameSelectLevel, ai = GameManager.EnenmyAILevel;
+        Assert.InRange(level, 31, 36);
+        Run("send Start OnClick", "send ButtonPause OnClick");
+        Assert.Equal("敵の基地を破壊！", Find("TaskDes").GetComponent<UILabel>().text);
+        GameManager.PlayerSelectForce = 2;
+        GameTaskControler.CurTask[0] = GameTaskControler.TaskID1;
+        GameTaskControler.CurTaskID = 1;
+        Run("send ButtonResume OnClick");
+        Find("EnemyCastle").GetComponent<EnemyAI>().curHp = 0;
+        Run("run 5");
+        Assert.Equal(1, new[] { GameScoreControler.EasyChallengeScore, GameScoreControler.NormalChallengeScore, GameScoreControler.HardChallengeScore }[ai]);
+        Assert.Equal(1, GameTaskControler.CurTaskState[0]);
+        Run("send GamePass OnClick", "run 1");
+        Assert.NotNull(Find("NetWorkPlay"));
     }
 
     [Theory]

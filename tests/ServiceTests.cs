@@ -52,21 +52,6 @@ public class ServiceTests
         Assert.DoesNotContain("billing", TestGame.Output.ToString());
     }
 
-    [Theory]
-    [InlineData(false, -1)]
-    [InlineData(true, 2)]
-    public void FailShopContinueFollowsTheBillingAnswer(bool paid, int expected)
-    {
-        TestGame.Start();
-        TestGame.Do("run 1");
-        GameFailShop.IsBuyGameFail = 1;
-        Billing.Paid = paid;
-        try { TestGame.Find("AdsManager").SendMessage("MiPay", new[] { "YOUR_PAYCODE_08", "30", "1" }); }
-        finally { Billing.Paid = false; }
-        Assert.Equal(expected, GameFailShop.IsBuyGameFail);
-        Assert.Equal(0, GlobalGameDate.H);
-    }
-
     [Fact]
     public void DailyClaimOncePerDaySavesTheStreak()
     {

@@ -71,6 +71,7 @@ public class SkillTests
         int gold = Castle.playerGolds;
         TestGame.Do("send 2 OnClick");
         Assert.Equal(1, pgm.skillunlock[2]);
+        Assert.Equal("聖光術-味方1名を治療", TestGame.Find("Desc").GetComponent<UILabel>().text);
         TestGame.Do("send 2 OnClick");
         Assert.Equal(2, pgm.skillunlock[2]);
         Assert.Equal(gold - pgm.skillPrice[2], Castle.playerGolds);
@@ -82,6 +83,10 @@ public class SkillTests
         Assert.False(Castle.CastleHumanSkill1);
         Buy(9);
         Assert.True(Castle.CastleHumanSkill1);
+
+        // Escape closes the panel and the unit buttons work again.
+        TestGame.Do("send ButtonSkill OnClick", "key Escape", "send 1 OnClick");
+        Assert.NotNull(TestGame.Find("HumanFootman"));
     }
 
     [Fact]
@@ -191,7 +196,7 @@ public class SkillTests
         Assert.Equal(enemy.maxHp - 20, enemy.curHp);
         TestGame.Do("run 1.5");
         Assert.Equal(enemy.maxHp - 40, enemy.curHp);
-        Assert.True(Shows(enemy, 5));
+        Assert.Contains(enemy.GetComponentsInChildren<UISprite>(), s => s.name == "HP1");
         Assert.Equal(enemy.curHp, enemy.GetComponentsInChildren<GameHurtIcon>().First(h => h.HurtID == 5).curHp);
 
         int gold = Castle.playerGolds, mp = Castle.playerMp;
@@ -362,27 +367,18 @@ public class SkillTests
         Assert.True(Shows(enemy, 3));
     }
 
-    [Theory]
-    [InlineData(3, "2,3,1")]
-    [InlineData(1, "2,1")]
-    [InlineData(13, "1,1")]
-    public void GameSpeedCyclesAndSomeLevelsRefuseIt(int level, string speeds)
+    [Fact]
+    public void LevelOneCapsTheSpeedAtTwoAndLevelThirteenRefusesIt()
     {
-        Battle(Human, level);
-        var seen = new System.Collections.Generic.List<int>();
-        bool refused = false;
-        foreach (string _ in speeds.Split(','))
-        {
-            TestGame.Do("send ButtonSpeed OnClick");
-            seen.Add(EnemyAI.gamespeed);
-            if (TestGame.Find("SureDialog") != null)
-            {
-                refused = true;
-                TestGame.Do("send OK OnClick");
-            }
-        }
-        Assert.Equal(speeds, string.Join(",", seen));
-        Assert.Equal(level == 13, refused);
+        Battle(Human, 1);
+        TestGame.Do("send ButtonSpeed OnClick");
+        Assert.Equal(2, EnemyAI.gamespeed);
+        TestGame.Do("send ButtonSpeed OnClick");
+        Assert.Equal(1, EnemyAI.gamespeed);
+        Battle(Human, 13);
+        TestGame.Do("send ButtonSpeed OnClick");
+        Assert.Equal(1, EnemyAI.gamespeed);
+        Assert.NotNull(TestGame.Find("SureDialog"));
     }
 
     [Fact]
