@@ -51,9 +51,9 @@ public class GameDailyControler : MonoBehaviour {
 	private void InitLanguage(){
 		UISprite sprite = ButtonGet.GetComponentInChildren<UISprite>();
 		ShowBg.spriteName = "mm20";
-		// preTime[2] equal to curTime[2] means today's reward is already taken, so the button
+		// preTime equal to curTime means today's reward is already taken, so the button
 		// shows its claimed sprite.
-		if(InitNetWork.preTime[2]==InitNetWork.curTime[2]){
+		if(InitNetWork.preTime[0]==InitNetWork.curTime[0]&&InitNetWork.preTime[1]==InitNetWork.curTime[1]&&InitNetWork.preTime[2]==InitNetWork.curTime[2]){
 			sprite.spriteName = "mm31";	
 		}else{
 			sprite.spriteName = "mm3";	
@@ -119,7 +119,7 @@ public class GameDailyControler : MonoBehaviour {
 					tweencolor.from = Color.gray;
 					tweencolor.to = Color.gray;
 				}
-			}else if(InitNetWork.preTime[2]==InitNetWork.curTime[2]){
+			}else if(InitNetWork.preTime[0]==InitNetWork.curTime[0]&&InitNetWork.preTime[1]==InitNetWork.curTime[1]&&InitNetWork.preTime[2]==InitNetWork.curTime[2]){
 				// Seconds left until the day rolls over, from a day of 86400 seconds minus network
 				// time and time in game; e.g. 86400 - 80000 - 400 = 6000 gives 01:40:00.
 				int Sec = (int)(86400f - InitNetWork.NetWorkTime - InitNetWork.GameTime);
@@ -173,7 +173,8 @@ public class GameDailyControler : MonoBehaviour {
 			}
 			// Only the first claim on a new calendar day goes through; later taps that day do
 			// nothing.
-			if(InitNetWork.preTime[2]!=InitNetWork.curTime[2]){
+			if(!(InitNetWork.preTime[0]==InitNetWork.curTime[0]&&InitNetWork.preTime[1]==InitNetWork.curTime[1]&&InitNetWork.preTime[2]==InitNetWork.curTime[2])){
+				bool sameMonth = InitNetWork.preTime[0]==InitNetWork.curTime[0]&&InitNetWork.preTime[1]==InitNetWork.curTime[1];
 				UISprite sprite = ButtonGet.GetComponentInChildren<UISprite>();
 				sprite.spriteName = "mm31";
 				
@@ -185,7 +186,7 @@ public class GameDailyControler : MonoBehaviour {
 				// month lengths decide the streak.
 				if(InitNetWork.curTime[2]==1){
 					DataLogic();
-				}else if(InitNetWork.GetDay+1 == InitNetWork.curTime[2]){
+				}else if(sameMonth && InitNetWork.GetDay+1 == InitNetWork.curTime[2]){
 					InitNetWork.GetTimes++;
 				}else{
 					InitNetWork.GetTimes = 1;

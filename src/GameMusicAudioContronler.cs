@@ -61,6 +61,7 @@ public class GameMusicAudioContronler : MonoBehaviour {
             BackGroundSource.audio.clip = BackGroundClip[1];
             // The start clip plays once, replacing the looping background.
             BackGroundSource.loop = false;
+            MusicOn = true;
             BackGroundSource.Play();
         }
     }

@@ -379,8 +379,8 @@ public class GamePassControler : MonoBehaviour {
 		if( GoldAnimation.IsPlayOver || (!GameOver.GameOverIsWin && WinAnimation.IsPlayOver && !showOK1))
 		{
 			// Clearing level 3 shows an unlock notice and sets both later factions to state 2.
-			// WinOK then returns to the menu once the dialog is confirmed.
-			if( GUIControler.GameSelectLevel == 3 )
+			// WinOK then returns to the menu once the dialog is confirmed. A loss unlocks nothing.
+			if( GUIControler.GameSelectLevel == 3 && GameOver.GameOverIsWin )
 			{
 				WinObject.transform.parent.gameObject.SetActiveRecursively(false);
 				

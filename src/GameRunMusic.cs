@@ -18,10 +18,10 @@ public class GameRunMusic : MonoBehaviour
 	{
 		this.m_GameAudioControler = GameObject.Find("GameAudioBg").GetComponent<GameMusicAudioContronler>();
 		this.updataMusic();
-		this.m_isInit = false;
+		this.m_isInit = true;
 	}
 	/// <summary>
-	/// m_isInit is cleared again after the first frame; until then toggle callbacks are ignored so
+	/// m_isInit is cleared after the first frame; until then toggle callbacks are ignored so
 	/// a click event fired while the screen builds cannot flip a setting.
 	/// </summary>
 	private IEnumerator Start()

@@ -68,7 +68,7 @@ public class GameRunShopControler : MonoBehaviour
 		GameRunShopControler.isGameRunShopshow = true;
 		GameObject gameObject = this.gui.ShowSureDialog();
 		DialogText component = gameObject.GetComponent<DialogText>();
-		if (Application.systemLanguage == SystemLanguage.Chinese)
+		if (Application.systemLanguage == SystemLanguage.Japanese)
 		{
 			component.textlabel.text = "水晶が足りません！";
 		}

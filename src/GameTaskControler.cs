@@ -274,6 +274,7 @@ public class GameTaskControler : MonoBehaviour {
                 ButtonGet.spriteName = "taskbutton4";
                  TaskOKUISprite[0].spriteName ="taskok";
                  GetTaskReward();
+                 SaveTask();
             }
        }
        else if (CurTaskID == 2)
@@ -295,6 +296,7 @@ public class GameTaskControler : MonoBehaviour {
                ButtonGet.spriteName = "taskbutton4";
                TaskOKUISprite[1].spriteName = "taskok";
                GetTaskReward();
+               SaveTask();
            }
        }
 

@@ -28,7 +28,7 @@ public class NGUIMoveObject : MonoBehaviour {
 					MoveIsOver=true;
 				}
 			}else{
-				if ((this.transform.localPosition.y- MoveFrom.y)<-1) 
+				if ((this.transform.localPosition.y- MoveFrom.y)<1) 
 				{
 					MoveIsOver=true;
 				}

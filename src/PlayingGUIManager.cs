@@ -1929,14 +1929,12 @@ public class PlayingGUIManager : MonoBehaviour
 		foreach (GameObject gameObject in array2)
 		{
 			EnemyAI component = gameObject.GetComponent<EnemyAI>();
-			// Units off the level, EnemyID 7, and units with no minimap icon are skipped. frontX
-			// is updated before the icon check, so an own unit still pushes the fog even if it has
-			// no icon.
-			if (gameObject.transform.position.x < 0f || gameObject.transform.position.x > mapend.transform.position.x || component.EnemyID == 7 || component.uimap == null)
+			// Units off the level and EnemyID 7 are skipped. frontX is updated before the icon
+			// check, so an own unit still pushes the fog even if it has no minimap icon.
+			if (gameObject.transform.position.x < 0f || gameObject.transform.position.x > mapend.transform.position.x || component.EnemyID == 7)
 			{
 				continue;
 			}
-			UISprite component2 = component.uimap.GetComponent<UISprite>();
 			if (component.froceID == 0 && frontX < gameObject.transform.position.x)
 			{
 				frontX = gameObject.transform.position.x;
@@ -1945,6 +1943,7 @@ public class PlayingGUIManager : MonoBehaviour
 			{
 				continue;
 			}
+			UISprite component2 = component.uimap.GetComponent<UISprite>();
 			component.uimap.transform.parent = GUIParent;
 			// World x to minimap x: 750 * x / mapend.x - 300. World 0 gives -300 and mapend.x
 			// gives 450, so the strip is 750 units long and starts 300 left of the parent's
@@ -2046,12 +2045,12 @@ public class PlayingGUIManager : MonoBehaviour
 		foreach (GameObject gameObject2 in array3)
 		{
 			GoldAI component3 = gameObject2.GetComponent<GoldAI>();
-			UISprite component4 = component3.uimap.GetComponent<UISprite>();
 			// Gold icons show no matter where the fog is.
 			if (!(component3.uimap != null))
 			{
 				continue;
 			}
+			UISprite component4 = component3.uimap.GetComponent<UISprite>();
 			component3.uimap.transform.parent = GUIParent;
 			NowPosition.x = 750f * component3.transform.position.x / mapend.transform.position.x - 300f;
 			NowPosition.y = 0f;
@@ -2474,9 +2473,10 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				break;
 			}
+			return;
 		}
 		// Dialogs, pauses, running scripts, the skill panel and tutorials all block normal
-		// presses. A tutorial press handled above falls through to here and stops.
+		// presses. A tutorial press is handled above only, even once CreatObject ends the lock.
 		if (gameManager.isShowSkill || GameManager.isGameDialog || GameManager.isGamePause || ScriptGlobleDate.ScriptIsRunning || IsInTeaching)
 		{
 			return;

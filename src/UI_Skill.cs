@@ -654,9 +654,10 @@ public class UI_Skill : MonoBehaviour {
 					if(ScriptGlobleDate.Script_LocalSystemVariates[0]==13)  //攻城战斗开始时
 					{
 						// Slots 1 and 3 sum to 4, so the tutorial ends only after both are bought.
-						// Buying the same slot twice is prevented because ShowTeaching requires
-						// state 1.
-						teachingTwo+=clickindex;
+						// Only a click that ShowTeaching turns into a purchase (state 1 and gold
+						// enough) counts.
+						if(playingGUI.skillunlock[clickindex]==1&&playingGUI.skillPrice[clickindex]<=playingGUI.playercastle.playerGolds)
+							teachingTwo+=clickindex;
 						ShowTeaching(Cobject);
 						if(teachingTwo>=4)
 						{

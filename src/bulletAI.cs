@@ -290,8 +290,9 @@ public class bulletAI : MonoBehaviour
             #region 直线飞行
 
             // The velocity is normalised, so speed is MoveSpeed per second whatever the target
-            // distance. Translate works in local space, after the rotation set in Start.
-            transform.Translate(velocity/velocity.magnitude*MoveSpeed*Time.deltaTime*EnemyAI.gamespeed);
+            // distance. The velocity is already a world direction, so it is not turned again by the
+            // rotation set in Start.
+            transform.Translate(velocity/velocity.magnitude*MoveSpeed*Time.deltaTime*EnemyAI.gamespeed, Space.World);
 
             #endregion
 		}else {

@@ -182,6 +182,8 @@ namespace UnityEngine
         }
     }
 
+    public enum Space { World, Self }
+
     public class Transform : Component, IEnumerable
     {
         internal Transform parentT;
@@ -210,7 +212,16 @@ namespace UnityEngine
             get { return parentT == null ? localPosition : parentT.position + localPosition; }
             set { localPosition = parentT == null ? value : value - parentT.position; }
         }
-        public void Translate(Vector3 translation) { position = position + translation; }
+        /// <summary>In Space.Self the step is turned by the rotation first (the scripts only rotate about z).</summary>
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+        {
+            if (relativeTo == Space.Self)
+            {
+                double a = rotation.eulerAngles.z * System.Math.PI / 180;
+                translation = new Vector3((float)(translation.x * System.Math.Cos(a) - translation.y * System.Math.Sin(a)), (float)(translation.x * System.Math.Sin(a) + translation.y * System.Math.Cos(a)), translation.z);
+            }
+            position = position + translation;
+        }
     }
 
     public class Renderer : Component

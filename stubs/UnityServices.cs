@@ -102,7 +102,7 @@ namespace UnityEngine
         public static void Log(object message) { Engine.Out("log: " + message); }
     }
 
-    public enum SystemLanguage { English, Chinese }
+    public enum SystemLanguage { English, Chinese, Japanese }
 
     public static class Application
     {

@@ -275,15 +275,24 @@ public class BattleTests
         Assert.Equal(chapterOpened, BigMapControler.LevelUnLock[1, 0]);
     }
 
-    [Fact]
-    public void LevelThreeWinNoticeReturnsToTheMapWithTheNextChaptersOpen()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void LevelThreeWinNoticeReturnsToTheMapWithTheNextChaptersOpenAndALossOpensNone(bool win)
     {
         Battle(3);
-        GameOver.GamePassMaxDistance = 2000;
+        // A loss draws above 10, so no fail shop opens over the banner.
+        if (win) GameOver.GamePassMaxDistance = 2000; else { GameOver.GameOverNow = true; Engine.Rng = new HighDraws(); }
         TestGame.Do("run 5", "send GamePass OnClick");
-        TestGame.Do("send OK OnClick", "run 1");
-        Assert.NotNull(TestGame.Find("BigMap1"));
-        Assert.Equal(new[] { 2, 2 }, new[] { BigMapControler.BigLevelUnLock[1], BigMapControler.BigLevelUnLock[2] });
+        if (win) TestGame.Do("send OK OnClick");
+        TestGame.Do("run 1");
+        Assert.NotNull(TestGame.Find(win ? "BigMap1" : "Shop"));
+        Assert.Equal(win ? new[] { 2, 2 } : new[] { 0, 0 }, new[] { BigMapControler.BigLevelUnLock[1], BigMapControler.BigLevelUnLock[2] });
+    }
+
+    class HighDraws : System.Random
+    {
+        public override int Next(int min, int max) { return max - 1; }
     }
 
     [Fact]

@@ -186,6 +186,7 @@ public class SkillTests
         EnemyAI enemy = Unit(Init.HumanPrefab[3], 1, 500);
         EnemyAI gunner = Unit(Init.HumanPrefab[2], 0, 300);
         gunner.attack = 25;
+        enemy.transform.position = new Vector3(500, 160, 1);
         bool flew = false;
         for (int i = 0; i < 20 && enemy.curHp == enemy.maxHp; i++)
         {
