@@ -71,17 +71,17 @@ public class DialogText : MonoBehaviour
     void BuyBoost(int index)
     {
         int price = GameShopControler.Price[index];
-        GlobalGameDate.H -= price;
+        GlobalGameDate.DiamondCount -= price;
         switch (index)
         {
-            case 0: GlobalGameDate.J += 1; break;
-            case 1: GlobalGameDate.K += 1; break;
-            case 2: GlobalGameDate.I += 1; break;
+            case 0: GlobalGameDate.StoneCount += 1; break;
+            case 1: GlobalGameDate.FireCount += 1; break;
+            case 2: GlobalGameDate.GoldCount += 1; break;
             case 3: GlobalGameDate.L = 1; break;
-            case 4: GlobalGameDate.Q += 1; break;
-            case 5: GlobalGameDate.R += 1; break;
+            case 4: GlobalGameDate.IceDiskCount += 1; break;
+            case 5: GlobalGameDate.FireDiskCount += 1; break;
         }
         MiPayControler.UMBuy(new string[] { "Item" + (index + 1), "1", price.ToString() });
-        GlobalGameDate.Y("");
+        GlobalGameDate.SaveGameDate("");
     }
 }

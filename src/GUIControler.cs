@@ -51,7 +51,7 @@ public class GUIControler : MonoBehaviour
 
         Mipay = GameObject.Find("AdsManager").GetComponent<MiPayControler>();
         m_GameAudioControler = GameObject.Find("GameAudioBg").GetComponent<GameMusicAudioContronler>();
-        GlobalGameDate.U(RecordGameDate.GameName1);
+        GlobalGameDate.ReadGameDate(RecordGameDate.GameName1);
         ShowStart();
     }
 
@@ -253,7 +253,7 @@ public class GUIControler : MonoBehaviour
 
     private int InitScore()
     {
-        int score = GlobalGameDate.RH - GlobalGameDate.RRH;
+        int score = GlobalGameDate.ScoreCount - GlobalGameDate.ScoreUsedCount;
         return score;
     }
 
@@ -348,14 +348,14 @@ public class GUIControler : MonoBehaviour
     {
         if (int.Parse(result) == 1)
         {
-            GlobalGameDate.H += 300;
-            GlobalGameDate.Q += 1;
-            GlobalGameDate.R += 1;
-            GlobalGameDate.I += 1;
-            GlobalGameDate.J+= 1;
+            GlobalGameDate.DiamondCount += 300;
+            GlobalGameDate.IceDiskCount += 1;
+            GlobalGameDate.FireDiskCount += 1;
+            GlobalGameDate.GoldCount += 1;
+            GlobalGameDate.StoneCount+= 1;
             GlobalGameDate.TQ = 1;
             PlayerPrefsX.SetInt(GlobalGameDate.T, GlobalGameDate.TQ);
-            GlobalGameDate.Y(string.Empty);
+            GlobalGameDate.SaveGameDate(string.Empty);
             GameManager.isGameDialog = false;
         }
         else
@@ -985,7 +985,7 @@ public class GUIControler : MonoBehaviour
         {
             return;
         }
-        GlobalGameDate.Y(string.Empty);
+        GlobalGameDate.SaveGameDate(string.Empty);
         Application.LoadLevel("loading");
     }
 

@@ -192,26 +192,26 @@ public class GameDailyControler : MonoBehaviour {
 					InitNetWork.GetTimes = 1;
 				}
 				if(InitNetWork.GetTimes >= 5){
-					GlobalGameDate.H+=200;
-					GlobalGameDate.K++;
-					GlobalGameDate.R++;
-					GlobalGameDate.J++;
+					GlobalGameDate.DiamondCount+=200;
+					GlobalGameDate.FireCount++;
+					GlobalGameDate.FireDiskCount++;
+					GlobalGameDate.StoneCount++;
 				}else if(InitNetWork.GetTimes == 4){
-					GlobalGameDate.Q++;
-					GlobalGameDate.R++;
-					GlobalGameDate.J++;
+					GlobalGameDate.IceDiskCount++;
+					GlobalGameDate.FireDiskCount++;
+					GlobalGameDate.StoneCount++;
 				}else if(InitNetWork.GetTimes == 3){
-					GlobalGameDate.Q++;
-					GlobalGameDate.R++;
+					GlobalGameDate.IceDiskCount++;
+					GlobalGameDate.FireDiskCount++;
 				}else if(InitNetWork.GetTimes == 2){
-					GlobalGameDate.H+=20;
-					GlobalGameDate.Q++;
+					GlobalGameDate.DiamondCount+=20;
+					GlobalGameDate.IceDiskCount++;
 				}else if(InitNetWork.GetTimes == 1){
-					GlobalGameDate.H+=20;
+					GlobalGameDate.DiamondCount+=20;
 				}
 				// Score 10 per streak day, capped at 50; e.g. day 3 adds 30.
 				GameScoreControler.DailyGetScore += InitNetWork.GetTimes>=5?50:InitNetWork.GetTimes*10;
-				GlobalGameDate.Y(string.Empty);
+				GlobalGameDate.SaveGameDate(string.Empty);
 				
 				// GetDay must be updated before saving and before Init, which compares it with
 				// today.

@@ -142,7 +142,7 @@ public class GameMainMeun : MonoBehaviour {
 			NewSaveButton1.SetActiveRecursively(false);
 			SaveButton1.SetActiveRecursively(true);
 			// Slots show gold, a 0 to 3 stage summary and the count of cleared levels.
-			SaveButton1Golds.text = GlobalGameDate.X(RecordGameDate.GameName1).ToString();
+			SaveButton1Golds.text = GlobalGameDate.GetRecordDiamondCount(RecordGameDate.GameName1).ToString();
             SaveButton1BigLevel.text = CheckBigLevel(RecordGameDate.GameName1).ToString();
             SaveButton1Level.text = CheckLevel(RecordGameDate.GameName1).ToString();
 		}
@@ -159,7 +159,7 @@ public class GameMainMeun : MonoBehaviour {
 			DelectButton2.SetActiveRecursively(true);
 			NewSaveButton2.SetActiveRecursively(false);
 			SaveButton2.SetActiveRecursively(true);
-			SaveButton2Golds.text = GlobalGameDate.X(RecordGameDate.GameName2).ToString();
+			SaveButton2Golds.text = GlobalGameDate.GetRecordDiamondCount(RecordGameDate.GameName2).ToString();
             SaveButton2BigLevel.text = CheckBigLevel(RecordGameDate.GameName2).ToString();
             SaveButton2Level.text = CheckLevel(RecordGameDate.GameName2).ToString();
 		}
@@ -178,7 +178,7 @@ public class GameMainMeun : MonoBehaviour {
 			UnLockCrazy = true;
 			NewSaveButton3.SetActiveRecursively(false);
 			SaveButton3.SetActiveRecursively(true);
-			SaveButton3Golds.text = GlobalGameDate.X(RecordGameDate.GameName3).ToString();
+			SaveButton3Golds.text = GlobalGameDate.GetRecordDiamondCount(RecordGameDate.GameName3).ToString();
             SaveButton3BigLevel.text = CheckBigLevel(RecordGameDate.GameName3).ToString();
             SaveButton3Level.text = CheckLevel(RecordGameDate.GameName3).ToString();
 		}

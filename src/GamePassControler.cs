@@ -256,7 +256,7 @@ public class GamePassControler : MonoBehaviour {
 
 		// The crystal reward is added to H once, when the screen starts; it is persisted by the
 		// SaveRecord call that follows.
-		GlobalGameDate.H += GameOver.GetCrystal;
+		GlobalGameDate.DiamondCount += GameOver.GetCrystal;
 
 		int tempScore = 0;
 		// Campaign AI level 0 matches no branch, so its score stays 0.
@@ -298,7 +298,7 @@ public class GamePassControler : MonoBehaviour {
 		
 
 		ScoreNum.text  = tempScore.ToString();
-		GlobalGameDate.RH += tempScore;
+		GlobalGameDate.ScoreCount += tempScore;
 
 		// Challenge levels (31 and up) count wins per difficulty and may complete the current
 		// task. CurTaskID is 1-based, hence the -1 and the >0 guard.

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// In-battle item shop for one item, picked by ShowIndex (0 to 4) and paid in crystals
-/// (GlobalGameDate.H).
+/// (GlobalGameDate.DiamondCount).
 /// </summary>
 public class GameRunShopControler : MonoBehaviour
 {
@@ -59,7 +59,7 @@ public class GameRunShopControler : MonoBehaviour
 		else
 		{
 			this.GoldsShow.gameObject.SetActiveRecursively(true);
-			this.GoldsShow.text = GlobalGameDate.GetH().ToString();
+			this.GoldsShow.text = GlobalGameDate.GetTotalDiamondCount().ToString();
 		}
 	}
 	private void NotMoney()
@@ -117,8 +117,8 @@ public class GameRunShopControler : MonoBehaviour
 		case 0:
 			// The balance is not checked again here; OnBuy1 checked it before opening the confirm
 			// dialog.
-			GlobalGameDate.H -= GameShopControler.Price[2];
-			GlobalGameDate.I++;
+			GlobalGameDate.DiamondCount -= GameShopControler.Price[2];
+			GlobalGameDate.GoldCount++;
 			MiPayControler.UMBuy(new string[]
 			{
 				"Item3",
@@ -126,51 +126,51 @@ public class GameRunShopControler : MonoBehaviour
 				GameShopControler.Price[2].ToString()
 			});
 			// Persists the new balance and item counts.
-			GlobalGameDate.Y(string.Empty);
+			GlobalGameDate.SaveGameDate(string.Empty);
 			break;
 		case 1:
-			GlobalGameDate.H -= GameShopControler.Price[0];
-			GlobalGameDate.J++;
+			GlobalGameDate.DiamondCount -= GameShopControler.Price[0];
+			GlobalGameDate.StoneCount++;
 			MiPayControler.UMBuy(new string[]
 			{
 				"Item1",
 				"1",
 				GameShopControler.Price[0].ToString()
 			});
-			GlobalGameDate.Y(string.Empty);
+			GlobalGameDate.SaveGameDate(string.Empty);
 			break;
 		case 2:
-			GlobalGameDate.H -= GameShopControler.Price[1];
-			GlobalGameDate.K++;
+			GlobalGameDate.DiamondCount -= GameShopControler.Price[1];
+			GlobalGameDate.FireCount++;
 			MiPayControler.UMBuy(new string[]
 			{
 				"Item2",
 				"1",
 				GameShopControler.Price[1].ToString()
 			});
-			GlobalGameDate.Y(string.Empty);
+			GlobalGameDate.SaveGameDate(string.Empty);
 			break;
 		case 3:
-			GlobalGameDate.H -= GameShopControler.Price[4];
-			GlobalGameDate.Q++;
+			GlobalGameDate.DiamondCount -= GameShopControler.Price[4];
+			GlobalGameDate.IceDiskCount++;
 			MiPayControler.UMBuy(new string[]
 			{
 				"Item5",
 				"1",
 				GameShopControler.Price[4].ToString()
 			});
-			GlobalGameDate.Y(string.Empty);
+			GlobalGameDate.SaveGameDate(string.Empty);
 			break;
 		case 4:
-			GlobalGameDate.H -= GameShopControler.Price[5];
-			GlobalGameDate.R++;
+			GlobalGameDate.DiamondCount -= GameShopControler.Price[5];
+			GlobalGameDate.FireDiskCount++;
 			MiPayControler.UMBuy(new string[]
 			{
 				"Item6",
 				"1",
 				GameShopControler.Price[5].ToString()
 			});
-			GlobalGameDate.Y(string.Empty);
+			GlobalGameDate.SaveGameDate(string.Empty);
 			break;
 		}
 	}
@@ -182,7 +182,7 @@ public class GameRunShopControler : MonoBehaviour
 		switch (this.ShowIndex)
 		{
 		case 0:
-			if (GlobalGameDate.GetH() < GameShopControler.Price[2])
+			if (GlobalGameDate.GetTotalDiamondCount() < GameShopControler.Price[2])
 			{
 				this.NotMoney();
 			}
@@ -192,7 +192,7 @@ public class GameRunShopControler : MonoBehaviour
 			}
 			break;
 		case 1:
-			if (GlobalGameDate.GetH() < GameShopControler.Price[0])
+			if (GlobalGameDate.GetTotalDiamondCount() < GameShopControler.Price[0])
 			{
 				this.NotMoney();
 			}
@@ -202,7 +202,7 @@ public class GameRunShopControler : MonoBehaviour
 			}
 			break;
 		case 2:
-			if (GlobalGameDate.GetH() < GameShopControler.Price[1])
+			if (GlobalGameDate.GetTotalDiamondCount() < GameShopControler.Price[1])
 			{
 				this.NotMoney();
 			}
@@ -212,7 +212,7 @@ public class GameRunShopControler : MonoBehaviour
 			}
 			break;
 		case 3:
-			if (GlobalGameDate.GetH() < GameShopControler.Price[4])
+			if (GlobalGameDate.GetTotalDiamondCount() < GameShopControler.Price[4])
 			{
 				this.NotMoney();
 			}
@@ -222,7 +222,7 @@ public class GameRunShopControler : MonoBehaviour
 			}
 			break;
 		case 4:
-			if (GlobalGameDate.GetH() < GameShopControler.Price[5])
+			if (GlobalGameDate.GetTotalDiamondCount() < GameShopControler.Price[5])
 			{
 				this.NotMoney();
 			}

@@ -116,41 +116,41 @@ public class GameRunSkill : MonoBehaviour
 		}
 		if (this.CollingSprite[0].gameObject.active)
 		{
-			this.GoldsCountLabel.text = GlobalGameDate.I.ToString();
+			this.GoldsCountLabel.text = GlobalGameDate.GoldCount.ToString();
 			// The label has room for two digits, so counts of 99 or more show as 99.
-			if (GlobalGameDate.I >= 99)
+			if (GlobalGameDate.GoldCount >= 99)
 			{
 				this.GoldsCountLabel.text = "99";
 			}
 		}
 		if (this.CollingSprite[1].gameObject.active)
 		{
-			this.GoldsStoneLabel.text = GlobalGameDate.J.ToString();
-			if (GlobalGameDate.J >= 99)
+			this.GoldsStoneLabel.text = GlobalGameDate.StoneCount.ToString();
+			if (GlobalGameDate.StoneCount >= 99)
 			{
 				this.GoldsStoneLabel.text = "99";
 			}
 		}
 		if (this.CollingSprite[2].gameObject.active)
 		{
-			this.GoldsFireLabel.text = GlobalGameDate.K.ToString();
-			if (GlobalGameDate.K >= 99)
+			this.GoldsFireLabel.text = GlobalGameDate.FireCount.ToString();
+			if (GlobalGameDate.FireCount >= 99)
 			{
 				this.GoldsFireLabel.text = "99";
 			}
 		}
 		if (this.CollingSprite[3].gameObject.active)
 		{
-			this.GoldsXiaoIceLabel.text = GlobalGameDate.Q.ToString();
-			if (GlobalGameDate.Q >= 99)
+			this.GoldsXiaoIceLabel.text = GlobalGameDate.IceDiskCount.ToString();
+			if (GlobalGameDate.IceDiskCount >= 99)
 			{
 				this.GoldsXiaoIceLabel.text = "99";
 			}
 		}
 		if (this.CollingSprite[4].gameObject.active)
 		{
-			this.GoldsXiaoFireLabel.text = GlobalGameDate.R.ToString();
-			if (GlobalGameDate.R >= 99)
+			this.GoldsXiaoFireLabel.text = GlobalGameDate.FireDiskCount.ToString();
+			if (GlobalGameDate.FireDiskCount >= 99)
 			{
 				this.GoldsXiaoFireLabel.text = "99";
 			}
@@ -220,9 +220,9 @@ public class GameRunSkill : MonoBehaviour
 		{
 			return;
 		}
-		if (GlobalGameDate.I > 0)
+		if (GlobalGameDate.GoldCount > 0)
 		{
-			GlobalGameDate.I--;
+			GlobalGameDate.GoldCount--;
 			this.init.playerCastle.playerGolds += 500;
 			this.init.playerCastle.playerMp += 250;
 			GameOver.UseGoods++;
@@ -256,7 +256,7 @@ public class GameRunSkill : MonoBehaviour
 				"1",
 				GameShopControler.Price[2].ToString()
 			});
-			GlobalGameDate.Y(string.Empty);
+			GlobalGameDate.SaveGameDate(string.Empty);
 		}
 		else
 		{
@@ -274,7 +274,7 @@ public class GameRunSkill : MonoBehaviour
 		{
 			return;
 		}
-		if (GlobalGameDate.J > 0)
+		if (GlobalGameDate.StoneCount > 0)
 		{
 			// Targeted items only arm here; stock and cooldown are spent when the target is
 			// chosen, which reports back via a negative isShowSkill. A slot still cooling or
@@ -302,7 +302,7 @@ public class GameRunSkill : MonoBehaviour
 		{
 			return;
 		}
-		if (GlobalGameDate.K > 0)
+		if (GlobalGameDate.FireCount > 0)
 		{
 			if (GameRunSkill.isShowSkill != 2 && this.nowtime[2] == 0f)
 			{
@@ -327,7 +327,7 @@ public class GameRunSkill : MonoBehaviour
 		{
 			return;
 		}
-		if (GlobalGameDate.Q > 0)
+		if (GlobalGameDate.IceDiskCount > 0)
 		{
 			if (GameRunSkill.isShowSkill != 3 && this.nowtime[3] == 0f)
 			{
@@ -352,7 +352,7 @@ public class GameRunSkill : MonoBehaviour
 		{
 			return;
 		}
-		if (GlobalGameDate.R > 0)
+		if (GlobalGameDate.FireDiskCount > 0)
 		{
 			if (GameRunSkill.isShowSkill != 4 && this.nowtime[4] == 0f)
 			{

@@ -34,8 +34,8 @@ public class GameScoreControler : MonoBehaviour
 	public static bool IsShowOk;
 	private void Start()
 	{
-		// Score earned is RH minus RRH; every gap below is the milestone score minus this value.
-		int num = GlobalGameDate.RH - GlobalGameDate.RRH;
+		// Score earned is ScoreCount minus ScoreUsedCount; every gap below is the milestone score minus this value.
+		int num = GlobalGameDate.ScoreCount - GlobalGameDate.ScoreUsedCount;
 		// A rank above 500, or a negative rank (no rank), shows "after 500" and measures against
 		// rank 300.
 		if (MiPayControler.GetCurRank() > 500 || MiPayControler.GetCurRank() < 0)
@@ -103,7 +103,7 @@ public class GameScoreControler : MonoBehaviour
 	}
 	private void Update()
 	{
-		this.ScoreCount.text = (GlobalGameDate.RH - GlobalGameDate.RRH).ToString();
+		this.ScoreCount.text = (GlobalGameDate.ScoreCount - GlobalGameDate.ScoreUsedCount).ToString();
 	}
 	private void ShowScore()
 	{

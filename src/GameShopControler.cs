@@ -77,7 +77,7 @@ public class GameShopControler : MonoBehaviour {
 	/// once the NGUI buttons have finished setting themselves up.
 	/// </summary>
 	IEnumerator Start () {
-        GlobalGameDate.SendPoint("");
+        GlobalGameDate.ReadGameDate("");
         gui = GameObject.Find("GameUI").GetComponent<GUIControler>();
 		Mipay= GameObject.Find("AdsManager").GetComponent<MiPayControler>();
         InitSkill();

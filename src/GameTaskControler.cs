@@ -231,7 +231,7 @@ public class GameTaskControler : MonoBehaviour {
             case 9: GlobalGameDate.DiamondCount += 1000; GlobalGameDate.CrystalCount += 50; break;
             case 10: GlobalGameDate.DiamondCount += 5000; break;
         }
-        GlobalGameDate.SaveThePlayerPrefs("");
+        GlobalGameDate.SaveGameDate("");
     }
 
 

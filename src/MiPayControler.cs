@@ -45,8 +45,8 @@ public class MiPayControler : MonoBehaviour
         int index = System.Array.IndexOf(ChargeCode, code);
         if (index >= 0)
         {
-            GlobalGameDate.H += ChargeCrystals[index];
-            GlobalGameDate.Y("");
+            GlobalGameDate.DiamondCount += ChargeCrystals[index];
+            GlobalGameDate.SaveGameDate("");
         }
     }
 

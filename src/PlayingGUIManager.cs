@@ -920,9 +920,9 @@ public class PlayingGUIManager : MonoBehaviour
 			movepathid = 0;
 			// Spends one held item and reports it before spawning. The counter is lowered even if
 			// the spawned object turns out to have no call unit.
-			GlobalGameDate.J--;
+			GlobalGameDate.StoneCount--;
 			MiPayControler.UMUse(new string[] { "Item1", "1", GameShopControler.Price[0].ToString() });
-			GlobalGameDate.Y(string.Empty);
+			GlobalGameDate.SaveGameDate(string.Empty);
 			GameOver.UseGoods++;
 			gameObject.transform.position = getPath(vector.x, vector.y);
 			gameObject.transform.parent = init.GameParentPanel;
@@ -985,9 +985,9 @@ public class PlayingGUIManager : MonoBehaviour
 				return;
 			}
 			GameObject gameObject3 = null;
-			GlobalGameDate.K--;
+			GlobalGameDate.FireCount--;
 			MiPayControler.UMUse(new string[] { "Item2", "1", GameShopControler.Price[1].ToString() });
-			GlobalGameDate.Y(string.Empty);
+			GlobalGameDate.SaveGameDate(string.Empty);
 			GameOver.UseGoods++;
 			// Moves the item tutorial flag on one step: 1 becomes 3, and 2 is cleared to -1.
 			if (GameManager.isUseSkill == 1)
@@ -1032,9 +1032,9 @@ public class PlayingGUIManager : MonoBehaviour
 				return;
 			}
 			GameObject gameObject4 = null;
-			GlobalGameDate.Q--;
+			GlobalGameDate.IceDiskCount--;
 			MiPayControler.UMUse(new string[] { "Item5", "1", GameShopControler.Price[4].ToString() });
-			GlobalGameDate.Y(string.Empty);
+			GlobalGameDate.SaveGameDate(string.Empty);
 			GameOver.UseGoods++;
 			gameObject4 = (UnityEngine.Object.Instantiate(gui.SkillObject[0]) as GameObject);
 			gameObject4.transform.position = getPath(vector3.x, vector3.y);
@@ -1070,9 +1070,9 @@ public class PlayingGUIManager : MonoBehaviour
 				return;
 			}
 			GameObject gameObject5 = null;
-			GlobalGameDate.R--;
+			GlobalGameDate.FireDiskCount--;
 			MiPayControler.UMUse(new string[] { "Item6", "1", GameShopControler.Price[5].ToString() });
-			GlobalGameDate.Y(string.Empty);
+			GlobalGameDate.SaveGameDate(string.Empty);
 			GameOver.UseGoods++;
 			if (GameTaskControler.CurTaskID > 0 && GameTaskControler.CurTask[GameTaskControler.CurTaskID - 1] == GameTaskControler.TaskID6 && GameTaskControler.CurTaskState[GameTaskControler.CurTaskID - 1] == 0)
 			{

@@ -88,41 +88,41 @@ public class ReadyControler : MonoBehaviour {
 		
 		// Stored values overwrite memory only when their key exists; otherwise the in-memory
 		// values stay as they are.
-		if (PlayerPrefsX.HasKey(GlobalGameDate.GoldIndex))
+		if (PlayerPrefsX.HasKey(GlobalGameDate.DiamondIndex))
 		{
-			GlobalGameDate.H = PlayerPrefsX.GetInt(GlobalGameDate.GoldIndex);
+			GlobalGameDate.DiamondCount = PlayerPrefsX.GetInt(GlobalGameDate.DiamondIndex);
 		}
-		if (PlayerPrefsX.HasKey(GlobalGameDate.GoldGoodIndex1))
+		if (PlayerPrefsX.HasKey(GlobalGameDate.StoneIndex))
 		{
-			GlobalGameDate.J = PlayerPrefsX.GetInt(GlobalGameDate.GoldGoodIndex1);
+			GlobalGameDate.StoneCount = PlayerPrefsX.GetInt(GlobalGameDate.StoneIndex);
 		}
-		if (PlayerPrefsX.HasKey(GlobalGameDate.GoldGoodIndex2))
+		if (PlayerPrefsX.HasKey(GlobalGameDate.FireIndex))
 		{
-			GlobalGameDate.K = PlayerPrefsX.GetInt(GlobalGameDate.GoldGoodIndex2);
+			GlobalGameDate.FireCount = PlayerPrefsX.GetInt(GlobalGameDate.FireIndex);
 		}
-		if (PlayerPrefsX.HasKey(GlobalGameDate.FiveGoodIndex5))
+		if (PlayerPrefsX.HasKey(GlobalGameDate.IceDiskIndex))
 		{
-			GlobalGameDate.Q = PlayerPrefsX.GetInt(GlobalGameDate.FiveGoodIndex5);
+			GlobalGameDate.IceDiskCount = PlayerPrefsX.GetInt(GlobalGameDate.IceDiskIndex);
 		}
-		if (PlayerPrefsX.HasKey(GlobalGameDate.FiveGoodIndex6))
+		if (PlayerPrefsX.HasKey(GlobalGameDate.FireDiskIndex))
 		{
-			GlobalGameDate.R = PlayerPrefsX.GetInt(GlobalGameDate.FiveGoodIndex6);
+			GlobalGameDate.FireDiskCount = PlayerPrefsX.GetInt(GlobalGameDate.FireDiskIndex);
 		}
 
-		if (PlayerPrefsX.HasKey(GlobalGameDate.GoldEXP))
+		if (PlayerPrefsX.HasKey(GlobalGameDate.GoldIndex))
 		{
-			GlobalGameDate.I = PlayerPrefsX.GetInt(GlobalGameDate.GoldEXP);
+			GlobalGameDate.GoldCount = PlayerPrefsX.GetInt(GlobalGameDate.GoldIndex);
 		}
 	}
 
 	void Update () {
-		ShowGolds.text = GlobalGameDate.GetH().ToString();
+		ShowGolds.text = GlobalGameDate.GetTotalDiamondCount().ToString();
 		// Only the display is capped at "99"; the count itself is left unchanged.
-		if (GlobalGameDate.J > 99) BuyGood[0].text = "99"; else BuyGood[0].text = GlobalGameDate.J.ToString();
-		if (GlobalGameDate.K > 99) BuyGood[1].text = "99"; else BuyGood[1].text = GlobalGameDate.K.ToString();
-		if (GlobalGameDate.Q > 99) BuyGood[2].text = "99"; else BuyGood[2].text = GlobalGameDate.Q.ToString();
-		if (GlobalGameDate.R > 99) BuyGood[3].text = "99"; else BuyGood[3].text = GlobalGameDate.R.ToString();
-		if (GlobalGameDate.I > 99) BuyGood[4].text = "99"; else BuyGood[4].text = GlobalGameDate.I.ToString();
+		if (GlobalGameDate.StoneCount > 99) BuyGood[0].text = "99"; else BuyGood[0].text = GlobalGameDate.StoneCount.ToString();
+		if (GlobalGameDate.FireCount > 99) BuyGood[1].text = "99"; else BuyGood[1].text = GlobalGameDate.FireCount.ToString();
+		if (GlobalGameDate.IceDiskCount > 99) BuyGood[2].text = "99"; else BuyGood[2].text = GlobalGameDate.IceDiskCount.ToString();
+		if (GlobalGameDate.FireDiskCount > 99) BuyGood[3].text = "99"; else BuyGood[3].text = GlobalGameDate.FireDiskCount.ToString();
+		if (GlobalGameDate.GoldCount > 99) BuyGood[4].text = "99"; else BuyGood[4].text = GlobalGameDate.GoldCount.ToString();
 
 		// The boost labels are hidden while a dialog is open and shown again afterwards.
 		if (GameManager.isGameDialog)
@@ -195,7 +195,7 @@ public class ReadyControler : MonoBehaviour {
 		}
 
 		// Charges 15 without calling SaveGameDate, unlike the item purchases below.
-		GlobalGameDate.H -= 15;
+		GlobalGameDate.DiamondCount -= 15;
 
 		MiPayControler.UMBuy(new string[]{"Item7","1","15"});
 
@@ -215,7 +215,7 @@ public class ReadyControler : MonoBehaviour {
 			return;
 		}
 
-		if (GlobalGameDate.GetH() < 15)
+		if (GlobalGameDate.GetTotalDiamondCount() < 15)
 		{
 			SureBuy("水晶が足りません！","ShowCharge",-1);
 		}
@@ -250,7 +250,7 @@ public class ReadyControler : MonoBehaviour {
 			}
 		}
 
-		GlobalGameDate.H -= 15;
+		GlobalGameDate.DiamondCount -= 15;
 
 		MiPayControler.UMBuy(new string[]{"Item8","1","15"});
 
@@ -265,7 +265,7 @@ public class ReadyControler : MonoBehaviour {
 			return;
 		}
 
-		if (GlobalGameDate.GetH() < 15)
+		if (GlobalGameDate.GetTotalDiamondCount() < 15)
 		{
 			SureBuy("水晶が足りません！","ShowCharge",-1);
 		}
@@ -298,7 +298,7 @@ public class ReadyControler : MonoBehaviour {
 			}
 		}
 
-		GlobalGameDate.H -= 15;
+		GlobalGameDate.DiamondCount -= 15;
 
 		MiPayControler.UMBuy(new string[]{"Item9","1","15"});
 
@@ -313,7 +313,7 @@ public class ReadyControler : MonoBehaviour {
 			return;
 		}
 
-		if (GlobalGameDate.GetH() < 15)
+		if (GlobalGameDate.GetTotalDiamondCount() < 15)
 		{
 			SureBuy("水晶が足りません！","ShowCharge",-1);
 		}
@@ -361,7 +361,7 @@ public class ReadyControler : MonoBehaviour {
 			}
 		}
 
-		GlobalGameDate.H -= 150;
+		GlobalGameDate.DiamondCount -= 150;
 		
 		MiPayControler.UMBuy(new string[]{"Item10","1","150"});
 
@@ -376,7 +376,7 @@ public class ReadyControler : MonoBehaviour {
 	/// </summary>
 	void Buy4()
 	{
-		if (GlobalGameDate.GetH() < 150)
+		if (GlobalGameDate.GetTotalDiamondCount() < 150)
 		{
 			SureBuy("水晶が足りません！","ShowCharge",-1);
 		}
@@ -408,8 +408,8 @@ public class ReadyControler : MonoBehaviour {
 	{
 		// Good slots map to Price and Item ids unevenly: goods 3, 4 and 5 use Price[4], [5] and
 		// [2]. Keep each price index and Item id paired.
-		GlobalGameDate.H -= GameShopControler.Price[0];
-		GlobalGameDate.J += 1;
+		GlobalGameDate.DiamondCount -= GameShopControler.Price[0];
+		GlobalGameDate.StoneCount += 1;
 
 		MiPayControler.UMBuy(new string[]{"Item1","1",GameShopControler.Price[0].ToString()});
 
@@ -424,7 +424,7 @@ public class ReadyControler : MonoBehaviour {
 			return;
 		}
 
-		if (GlobalGameDate.GetH() < GameShopControler.Price[0])
+		if (GlobalGameDate.GetTotalDiamondCount() < GameShopControler.Price[0])
 		{
 			SureBuy("水晶が足りません！","ShowCharge",-1);
 			return;
@@ -437,8 +437,8 @@ public class ReadyControler : MonoBehaviour {
 	
 	void BuyGood2OK()
 	{
-		GlobalGameDate.H -= GameShopControler.Price[1];
-		GlobalGameDate.K += 1;
+		GlobalGameDate.DiamondCount -= GameShopControler.Price[1];
+		GlobalGameDate.FireCount += 1;
 		
 		MiPayControler.UMBuy(new string[]{"Item2","1",GameShopControler.Price[1].ToString()});
 
@@ -452,7 +452,7 @@ public class ReadyControler : MonoBehaviour {
 			return;
 		}
 
-		if (GlobalGameDate.GetH() < GameShopControler.Price[1])
+		if (GlobalGameDate.GetTotalDiamondCount() < GameShopControler.Price[1])
 		{
 			SureBuy("水晶が足りません！","ShowCharge",-1);
 			return;
@@ -465,8 +465,8 @@ public class ReadyControler : MonoBehaviour {
 
 	void BuyGood3OK()
 	{
-		GlobalGameDate.H -= GameShopControler.Price[4];
-		GlobalGameDate.Q += 1;
+		GlobalGameDate.DiamondCount -= GameShopControler.Price[4];
+		GlobalGameDate.IceDiskCount += 1;
 		
 		MiPayControler.UMBuy(new string[]{"Item5","1",GameShopControler.Price[4].ToString()});
 		
@@ -480,7 +480,7 @@ public class ReadyControler : MonoBehaviour {
 			return;
 		}
 		
-		if (GlobalGameDate.GetH() < GameShopControler.Price[4])
+		if (GlobalGameDate.GetTotalDiamondCount() < GameShopControler.Price[4])
 		{
 			SureBuy("水晶が足りません！","ShowCharge",-1);
 			return;
@@ -493,8 +493,8 @@ public class ReadyControler : MonoBehaviour {
 
 	void BuyGood4OK()
 	{
-		GlobalGameDate.H -= GameShopControler.Price[5];
-		GlobalGameDate.R += 1;
+		GlobalGameDate.DiamondCount -= GameShopControler.Price[5];
+		GlobalGameDate.FireDiskCount += 1;
 		
 		MiPayControler.UMBuy(new string[]{"Item6","1",GameShopControler.Price[5].ToString()});
 		
@@ -508,7 +508,7 @@ public class ReadyControler : MonoBehaviour {
 			return;
 		}
 		
-		if (GlobalGameDate.GetH() < GameShopControler.Price[5])
+		if (GlobalGameDate.GetTotalDiamondCount() < GameShopControler.Price[5])
 		{
 			SureBuy("水晶が足りません！","ShowCharge",-1);
 			return;
@@ -521,8 +521,8 @@ public class ReadyControler : MonoBehaviour {
 
 	void BuyGood5OK()
 	{
-		GlobalGameDate.H -= GameShopControler.Price[2];
-		GlobalGameDate.I += 1;
+		GlobalGameDate.DiamondCount -= GameShopControler.Price[2];
+		GlobalGameDate.GoldCount += 1;
 		
 		MiPayControler.UMBuy(new string[]{"Item3","1",GameShopControler.Price[2].ToString()});
 		
@@ -536,7 +536,7 @@ public class ReadyControler : MonoBehaviour {
 			return;
 		}
 		
-		if (GlobalGameDate.GetH() < GameShopControler.Price[2])
+		if (GlobalGameDate.GetTotalDiamondCount() < GameShopControler.Price[2])
 		{
 			SureBuy("水晶が足りません！","ShowCharge",-1);
 			return;

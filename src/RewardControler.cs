@@ -52,7 +52,7 @@ public class RewardControler : MonoBehaviour {
 	{
 		// Each reward grants 10 and marks two random indices. An index with no branch below only
 		// changes the sprite.
-		GlobalGameDate.H += 10;
+		GlobalGameDate.DiamondCount += 10;
 
 		int[] itemIndex = CTools.GetRandomN(1,5,2);
 		sprite1.spriteName = "Reward" + itemIndex[0];
@@ -60,22 +60,22 @@ public class RewardControler : MonoBehaviour {
 
 		if (itemIndex[0] == 1 || itemIndex[1] == 1)
 		{
-			GlobalGameDate.I += 1;
+			GlobalGameDate.GoldCount += 1;
 		}
 
 		if (itemIndex[0] == 2 || itemIndex[1] == 2)
 		{
-			GlobalGameDate.J += 1;
+			GlobalGameDate.StoneCount += 1;
 		}
 
 		if (itemIndex[0] == 3 || itemIndex[1] == 3)
 		{
-			GlobalGameDate.R += 1;
+			GlobalGameDate.FireDiskCount += 1;
 		}
 
 		if (itemIndex[0] == 4 || itemIndex[1] == 4)
 		{
-			GlobalGameDate.Q += 1;
+			GlobalGameDate.IceDiskCount += 1;
 		}
 
 		// RewardIndex rises by 3 per reward and is saved together with the game data.

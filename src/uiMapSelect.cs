@@ -32,7 +32,7 @@ public class uiMapSelect : MonoBehaviour
         InitLanguage();
         gui = GameObject.Find("GameUI").GetComponent<GUIControler>();
 
-        GoldsShow.text = GlobalGameDate.H.ToString();
+        GoldsShow.text = GlobalGameDate.DiamondCount.ToString();
         // A chapter whose previous chapter reads 11 is treated as unlocked, so an unlock whose
         // animation was interrupted still applies on return.
         if (BigMapControler.CurLockLevel[0]==11)
@@ -100,7 +100,7 @@ public class uiMapSelect : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        ScoreShow.text = (GlobalGameDate.RH-GlobalGameDate.RRH).ToString();
+        ScoreShow.text = (GlobalGameDate.ScoreCount-GlobalGameDate.ScoreUsedCount).ToString();
         // While a dialog is open, every child button is disabled each frame.
         UpdateButton(!GameManager.isGameDialog);
         // The unlock animation runs only once: setting 11 stops it firing again. The unlock is

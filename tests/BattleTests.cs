@@ -167,14 +167,14 @@ public class BattleTests
         Assert.Contains("GoldNum label=\"10\"", result);
         Assert.Contains("PlayerProduce label=\"" + GameOver.playerProduce + "\"", result);
         Assert.Contains("ScoreNum label=\"", result);
-        Assert.Equal(10, GlobalGameDate.H);
+        Assert.Equal(10, GlobalGameDate.DiamondCount);
         Assert.Equal(-1, BigMapControler.CurLockLevel[0]);
 
         TestGame.Do("send GamePass OnClick", "run 1");
         Assert.Contains("Button1 [UIButtonMessage] sprite=LevelPass", TestGame.Show("BigMap1"));
         TestGame.Restart();
         TestGame.Do("run 1", "send GameUI StartGame2");
-        Assert.Equal("GlobalGameDate.H = 10", Commands.Get(new[] { "GlobalGameDate.H" }));
+        Assert.Equal("GlobalGameDate.DiamondCount = 10", Commands.Get(new[] { "GlobalGameDate.DiamondCount" }));
         Assert.Equal(2, BigMapControler.LevelUnLock[0, 0]);
         Assert.Equal(1, BigMapControler.LevelUnLock[0, 1]);
     }
@@ -269,7 +269,7 @@ public class BattleTests
         Camera.main.GetComponent<GameManager>().ShowGamePass();
         TestGame.Do("run 1");
         Assert.Equal(score.ToString(), TestGame.Find("GamePass").GetComponentsInChildren<UILabel>(true).Single(l => l.name == "ScoreNum").text);
-        Assert.Equal(score, GlobalGameDate.RH);
+        Assert.Equal(score, GlobalGameDate.ScoreCount);
         Assert.Equal(curLock, BigMapControler.CurLockLevel[0]);
         Assert.Equal(chapterOpened, BigMapControler.BigLevelUnLock[1]);
         Assert.Equal(chapterOpened, BigMapControler.LevelUnLock[1, 0]);

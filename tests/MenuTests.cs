@@ -14,7 +14,7 @@ public class MenuTests
     static void Menu(int crystals)
     {
         TestGame.Start();
-        PlayerPrefs.SetInt(GlobalGameDate.GoldIndex, crystals);
+        PlayerPrefs.SetInt(GlobalGameDate.DiamondIndex, crystals);
         Run("run 1");
     }
 
@@ -29,7 +29,7 @@ public class MenuTests
     static void SaveSlot1(int crystals, int cleared)
     {
         RecordGameDate.InitSaveGame(RecordGameDate.GameName1);
-        GlobalGameDate.H = crystals;
+        GlobalGameDate.DiamondCount = crystals;
         for (int j = 0; j < cleared; j++) BigMapControler.LevelUnLock[0, j] = 2;
         RecordGameDate.SaveRecord(RecordGameDate.GameName1);
     }
@@ -174,12 +174,12 @@ public class MenuTests
         NewGame(100);
         Engine.SceneBuilder = name => { };
         Run("send Chapter1 OnClick", "run 1", "send Button1 OnClick", "send Good1 OnClick", "send OK OnClick");
-        Assert.Equal(1, GlobalGameDate.J);
-        Assert.Equal(30, PlayerPrefs.GetInt(GlobalGameDate.GoldIndex));
+        Assert.Equal(1, GlobalGameDate.StoneCount);
+        Assert.Equal(30, PlayerPrefs.GetInt(GlobalGameDate.DiamondIndex));
         Run("send Buy1 OnClick");
         Assert.Equal("軍攻撃+5%，購入しますか？", Dialog().textlabel.text);
         Run("send OK OnClick");
-        Assert.Equal(15, GlobalGameDate.H);
+        Assert.Equal(15, GlobalGameDate.DiamondCount);
         Assert.Equal(1, ReadyControler.PurchasedAttackLevelEasy[1]);
         Assert.Contains("Buy1Sprite0 sprite=readybuylevel2", TestGame.Show("Ready"));
         Run("send Good2 OnClick");
@@ -188,14 +188,14 @@ public class MenuTests
         Run("send OK OnClick", "send Buy1 OnClick");
         Assert.Equal("最高に達している！", Dialog().textlabel.text);
         Run("send OK OnClick", "send Start OnClick");
-        Assert.Equal(15, PlayerPrefs.GetInt(GlobalGameDate.GoldIndex));
+        Assert.Equal(15, PlayerPrefs.GetInt(GlobalGameDate.DiamondIndex));
         Assert.Contains("scene loaded: loading", TestGame.Output.ToString());
     }
 
     /// <summary>The shop's boosts in Price order; the counter each adds to.</summary>
     static int Boost(int i)
     {
-        return new[] { GlobalGameDate.J, GlobalGameDate.K, GlobalGameDate.I, GlobalGameDate.L, GlobalGameDate.Q, GlobalGameDate.R }[i];
+        return new[] { GlobalGameDate.StoneCount, GlobalGameDate.FireCount, GlobalGameDate.GoldCount, GlobalGameDate.L, GlobalGameDate.IceDiskCount, GlobalGameDate.FireDiskCount }[i];
     }
 
     [Theory]
@@ -214,9 +214,9 @@ public class MenuTests
         Assert.Equal(type, Dialog().DilaTextType);
         Run("send OK OnClick");
         int price = GameShopControler.Price[boost - 1];
-        Assert.Equal(1000 - price, GlobalGameDate.H);
+        Assert.Equal(1000 - price, GlobalGameDate.DiamondCount);
         Assert.Equal(1, Boost(boost - 1));
-        Assert.Equal(1000 - price, PlayerPrefs.GetInt(GlobalGameDate.GoldIndex));
+        Assert.Equal(1000 - price, PlayerPrefs.GetInt(GlobalGameDate.DiamondIndex));
         Assert.Contains("analytics", TestGame.Output.ToString());
     }
 
@@ -233,7 +233,7 @@ public class MenuTests
         Assert.Equal("購入済！", Dialog().textlabel.text);
         Run("send OK OnClick", "send Skill2 OnClick", "run 1", "send Buy OnClick");
         Assert.Equal("水晶が足りません！", Dialog().textlabel.text);
-        Assert.Equal(40, GlobalGameDate.H);
+        Assert.Equal(40, GlobalGameDate.DiamondCount);
         Run("send OK OnClick", "send BuyGold OnClick");
         Assert.NotNull(Find("Charge"));
     }

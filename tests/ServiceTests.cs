@@ -33,7 +33,7 @@ public class ServiceTests
         TestGame.Do("send GameUI Game_Privileged", "run 1");
         Assert.Contains("leaderboard: privileged pack -> finishPri 0", TestGame.Output.ToString());
         Assert.False(GameManager.isGameDialog);
-        Assert.Equal(0, GlobalGameDate.H + GlobalGameDate.TQ + MiPayControler.IsPayOK);
+        Assert.Equal(0, GlobalGameDate.DiamondCount + GlobalGameDate.TQ + MiPayControler.IsPayOK);
     }
 
     [Fact]
@@ -43,11 +43,11 @@ public class ServiceTests
         TestGame.Do("run 1", "send GameUI ShowCharge");
         Paid(() => TestGame.Do("send Charge OnBuy2", "send Charge OnClosedThis", "send GameUI Game_Privileged", "run 1"));
         Assert.Equal(1, MiPayControler.IsPayOK);
-        Assert.Equal(50 + 300, GlobalGameDate.H);
-        Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { GlobalGameDate.Q, GlobalGameDate.R, GlobalGameDate.I, GlobalGameDate.J, GlobalGameDate.TQ });
+        Assert.Equal(50 + 300, GlobalGameDate.DiamondCount);
+        Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { GlobalGameDate.IceDiskCount, GlobalGameDate.FireDiskCount, GlobalGameDate.GoldCount, GlobalGameDate.StoneCount, GlobalGameDate.TQ });
         TestGame.Restart();
         TestGame.Do("run 1");
-        Assert.Equal(350, GlobalGameDate.H);
+        Assert.Equal(350, GlobalGameDate.DiamondCount);
         TestGame.Do("send GameUI Game_Privileged");
         Assert.DoesNotContain("billing", TestGame.Output.ToString());
     }
@@ -57,16 +57,16 @@ public class ServiceTests
     {
         TestGame.Start();
         TestGame.Do("run 1", "send GameUI ShowDaily", "send Daily OnGetDolds");
-        Assert.Equal(20, GlobalGameDate.H);
+        Assert.Equal(20, GlobalGameDate.DiamondCount);
         Assert.Equal(1, InitNetWork.GetTimes);
         Assert.Equal(10, GameScoreControler.DailyGetScore);
         Assert.Contains("Background sprite=mm31", TestGame.Show("Daily"));
         Assert.True(TestGame.Find("GetOK").GetComponent<UISprite>().enabled);
         TestGame.Do("send Daily OnGetDolds");
-        Assert.Equal(20, GlobalGameDate.H);
+        Assert.Equal(20, GlobalGameDate.DiamondCount);
         TestGame.Restart();
         TestGame.Do("run 1", "send GameUI ShowDaily", "send Daily OnGetDolds");
-        Assert.Equal(20, GlobalGameDate.H);
+        Assert.Equal(20, GlobalGameDate.DiamondCount);
         Assert.Equal(1, InitNetWork.GetTimes);
         Assert.Equal(InitNetWork.curTime, InitNetWork.preTime);
         Assert.Contains("Background sprite=mm31", TestGame.Show("Daily"));
@@ -89,7 +89,7 @@ public class ServiceTests
         InitNetWork.GetTimes = 2;
         TestGame.Do("send GameUI ShowDaily", "send Daily OnGetDolds");
         Assert.Equal(streak, InitNetWork.GetTimes);
-        Assert.Equal(streak == 3 ? new[] { 0, 1, 1 } : new[] { 20, 0, 0 }, new[] { GlobalGameDate.H, GlobalGameDate.Q, GlobalGameDate.R });
+        Assert.Equal(streak == 3 ? new[] { 0, 1, 1 } : new[] { 20, 0, 0 }, new[] { GlobalGameDate.DiamondCount, GlobalGameDate.IceDiskCount, GlobalGameDate.FireDiskCount });
     }
 
     [Theory]
@@ -119,7 +119,7 @@ public class ServiceTests
         Assert.Equal("网络异常！", Panel<GameDailyControler>("Daily").TimeShow.text);
         TestGame.Do("send Daily OnGetDolds");
         Assert.Equal("网络异常，请联网再试！", Panel<DialogText>("SureDialog").textlabel.text);
-        Assert.Equal(0, GlobalGameDate.H + InitNetWork.GetTimes);
+        Assert.Equal(0, GlobalGameDate.DiamondCount + InitNetWork.GetTimes);
     }
 
     [Fact]
@@ -139,7 +139,7 @@ public class ServiceTests
         TestGame.Do("run 1", "send GameUI ShowTaskDialog");
         Assert.Equal("taskbutton3", Panel<GameTaskControler>("Task").ButtonGet.spriteName);
         TestGame.Do("send Task OnGetDolds", "send Task OnGetDolds");
-        Assert.Equal(1000, GlobalGameDate.H);
+        Assert.Equal(1000, GlobalGameDate.DiamondCount);
         Assert.Equal(50, GlobalGameDate.CrystalCount);
         Assert.Equal(2, GameTaskControler.CurTaskState[0]);
     }
@@ -185,7 +185,7 @@ public class ServiceTests
     {
         TestGame.Start();
         TestGame.Do("run 1");
-        GlobalGameDate.RH = points;
+        GlobalGameDate.ScoreCount = points;
         MiPayControler.ScoreUpdate(points.ToString());
         TestGame.Do("send GameUI Game_Score");
         GameScoreControler score = Panel<GameScoreControler>("GameScore");

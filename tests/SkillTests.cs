@@ -141,20 +141,20 @@ public class SkillTests
     public void ItemsPayOutStrikeOnATapOpenTheShopWhenNoneAreHeldAndSpeedCycles()
     {
         Battle(Human);
-        GlobalGameDate.I = 1;
+        GlobalGameDate.GoldCount = 1;
         int gold = Castle.playerGolds, mp = Castle.playerMp;
         TestGame.Do("send ButtonItem1 OnClick");
-        Assert.Equal(0, GlobalGameDate.I);
+        Assert.Equal(0, GlobalGameDate.GoldCount);
         Assert.InRange(Castle.playerGolds, gold + 500, gold + 505);
         Assert.InRange(Castle.playerMp, mp + 250, mp + 252);
 
         // Meteor fire: armed by its button, it falls where the lane is tapped.
-        GlobalGameDate.K = 1;
+        GlobalGameDate.FireCount = 1;
         EnemyAI enemy = Unit(Init.HumanPrefab[3], 1, 500);
         TestGame.Do("send ButtonItem3 OnClick");
         Assert.Equal(2, GameRunSkill.isShowSkill);
         Tap(enemy.transform.position);
-        Assert.Equal(0, GlobalGameDate.K);
+        Assert.Equal(0, GlobalGameDate.FireCount);
         Assert.Equal(100, enemy.curHp);
 
         // None held: the in-battle shop for that item; crystals buy it after the confirm dialog.
@@ -163,10 +163,10 @@ public class SkillTests
         TestGame.Do("send ButtonBuy OnClick");
         Assert.Contains("Crystal Not Enough!", TestGame.Show("SureDialog"));
         TestGame.Do("send OK OnClick");
-        GlobalGameDate.H = 300;
+        GlobalGameDate.DiamondCount = 300;
         TestGame.Do("send ButtonBuy OnClick", "send OK OnClick");
-        Assert.Equal(1, GlobalGameDate.K);
-        Assert.Equal(300 - GameShopControler.Price[1], GlobalGameDate.H);
+        Assert.Equal(1, GlobalGameDate.FireCount);
+        Assert.Equal(300 - GameShopControler.Price[1], GlobalGameDate.DiamondCount);
         TestGame.Do("send ButtonClose OnClick");
         Assert.Null(TestGame.Find("GameRunShop"));
         Assert.False(GameManager.isGameDialog);
@@ -343,14 +343,14 @@ public class SkillTests
     public void TargetedItemsCoolDownAfterUseAndIgnoreTapsBeyondTheFog()
     {
         Battle(Human);
-        GlobalGameDate.J = 2;
-        GlobalGameDate.Q = 1;
+        GlobalGameDate.StoneCount = 2;
+        GlobalGameDate.IceDiskCount = 1;
         TestGame.Do("send ButtonItem2 OnClick");
         Tap(new Vector3(1500, 100, 1));
         Assert.Equal(1, GameRunSkill.isShowSkill);
-        Assert.Equal(2, GlobalGameDate.J);
+        Assert.Equal(2, GlobalGameDate.StoneCount);
         Tap(new Vector3(400, 100, 1));
-        Assert.Equal(1, GlobalGameDate.J);
+        Assert.Equal(1, GlobalGameDate.StoneCount);
         EnemyAI golem = TestGame.Find("StoneGolem").GetComponent<EnemyAI>();
         Assert.Equal(0, golem.froceID);
         TestGame.Do("run 1");
@@ -364,7 +364,7 @@ public class SkillTests
         EnemyAI enemy = Unit(Init.HumanPrefab[1], 1, 600);
         TestGame.Do("send ButtonItem4 OnClick");
         Tap(enemy.transform.position);
-        Assert.Equal(0, GlobalGameDate.Q);
+        Assert.Equal(0, GlobalGameDate.IceDiskCount);
         Assert.True(Shows(enemy, 3));
     }
 
