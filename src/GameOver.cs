@@ -1,5 +1,4 @@
 using UnityEngine;
-using TorvoTor.ScriptSystem;
 
 /// <summary>
 /// Checks the current level's win rule (GamePassStype) and loss rule (GameOverStype) each frame and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TorvoTor.ScriptSystem;
 
 /// <summary>
 /// Result screen. On a win it unlocks levels, awards crystals and score, and saves. On a loss it

@@ -1,4 +1,3 @@
-using UnityEngine.UI;
 using Spine;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using MiniJSON;
 
 /// <summary>
 /// 游戏初始化脚本，包括地图配置信息添加  野怪关联等
