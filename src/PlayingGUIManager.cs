@@ -4,14 +4,14 @@ using UnityEngine;
 public class PlayingGUIManager : MonoBehaviour
 {
 	/// <summary>
-	/// Minimap strip length in minimap units; the mapping code uses the literal 750.
+	/// Minimap strip length in minimap units.
 	/// </summary>
 	public const float MapLength = 750f;
 
 	/// <summary>
-	/// Left offset of the minimap strip; the mapping code uses the literal 300.
+	/// Left offset of the minimap strip.
 	/// </summary>
-	private const float HalfMapLength = 300f;
+	private const float MapLeftOffset = 300f;
 
 	public UILabel GoldsNum;
 
@@ -293,7 +293,7 @@ public class PlayingGUIManager : MonoBehaviour
 
 	public static bool IsInTeaching = false;
 
-	private Vector3 v = new Vector3(0f, 0f, 0f);
+	private Vector3 testPoint = new Vector3(0f, 0f, 0f);
 
 	/// <summary>
 	/// Left empty; all setup waits for Start, when the camera components and the scene objects it
@@ -339,7 +339,7 @@ public class PlayingGUIManager : MonoBehaviour
 		// Sizes the viewport frame to the share of the level the camera can see, in minimap units.
 		// Example: width 480 and mapend.x 2400 give 480 * 750 / 2400 = 150. Width must already be
 		// computed on the line above.
-		SelectBg.transform.localScale = new Vector3(width * 750f / mapend.transform.position.x, SelectBg.transform.localScale.y, SelectBg.transform.localScale.z);
+		SelectBg.transform.localScale = new Vector3(width * MapLength / mapend.transform.position.x, SelectBg.transform.localScale.y, SelectBg.transform.localScale.z);
 		MapMiwuStartPosition = MapMiwu.transform.localPosition.x;
 		// Tables for the chosen race must be copied before buttons are built, because InitButton
 		// reads skillunlock and the prices.
@@ -433,11 +433,9 @@ public class PlayingGUIManager : MonoBehaviour
 	/// </summary>
 	private void InitButtonSkill(GameObject NewButton, int clickindex)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(NewButton) as GameObject;
-		UISkillCooling component = gameObject.GetComponent<UISkillCooling>();
-		UISprite[] componentsInChildren = gameObject.GetComponentsInChildren<UISprite>();
-		UISprite[] array = componentsInChildren;
-		foreach (UISprite uISprite in array)
+		GameObject button = UnityEngine.Object.Instantiate(NewButton) as GameObject;
+		UISkillCooling component = button.GetComponent<UISkillCooling>();
+		foreach (UISprite uISprite in button.GetComponentsInChildren<UISprite>())
 		{
 			// Only the child sprite named "Background" takes the skill icon; the other sprites
 			// keep the prefab look.
@@ -459,10 +457,10 @@ public class PlayingGUIManager : MonoBehaviour
 		}
 		component.skillindex = clickindex;
 		// The button object is named after its skill index.
-		gameObject.name = clickindex.ToString();
-		gameObject.transform.parent = base.gameObject.transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
+		button.name = clickindex.ToString();
+		button.transform.parent = base.gameObject.transform;
+		button.transform.localPosition = Vector3.zero;
+		button.transform.localScale = Vector3.one;
 		switch (GameManager.PlayerSelectForce)
 		{
 		case 0:
@@ -479,11 +477,11 @@ public class PlayingGUIManager : MonoBehaviour
 			// Human/Elves/Orcs map a skill index to its skilltarget slot, which fixes the button
 			// order on screen. Two indices mapped to the same slot would overwrite each other's
 			// button.
-			skilltarget[Human[clickindex]] = gameObject;
+			skilltarget[Human[clickindex]] = button;
 			break;
 		case 2:
 			// Elves slot 5 shows no fixed price, since its cost is set per target when cast.
-			if (component.skillindex == 5)
+			if (component.skillindex == SKILL_COPY)
 			{
 				component.AnimationMoney.StartShow = false;
 			}
@@ -495,7 +493,7 @@ public class PlayingGUIManager : MonoBehaviour
 			{
 				component.AnimationMoney.NormalAnim = "jzm" + skillMakePrice[component.skillindex];
 			}
-			skilltarget[Elves[clickindex]] = gameObject;
+			skilltarget[Elves[clickindex]] = button;
 			break;
 		case 1:
 			if (OrcsMoney[component.skillindex] == 0)
@@ -506,7 +504,7 @@ public class PlayingGUIManager : MonoBehaviour
 			{
 				component.AnimationMoney.NormalAnim = "jzm" + skillMakePrice[component.skillindex];
 			}
-			skilltarget[Orcs[clickindex]] = gameObject;
+			skilltarget[Orcs[clickindex]] = button;
 			break;
 		}
 		// The counter only grows here. Hiding buttons never changes it, so the centring always
@@ -556,7 +554,7 @@ public class PlayingGUIManager : MonoBehaviour
 		// frameScale 150, the frame slides from -300 to 300, so its right edge stops at the strip
 		// end, 450. This runs in LateUpdate so it sees the camera position after this frame's
 		// moves.
-		NowPosition.x = (750f - SelectBg.transform.localScale.x) * (Camera.mainCamera.transform.position.x - width / 2f) / (mapend.transform.position.x - width) - 300f;
+		NowPosition.x = (MapLength - SelectBg.transform.localScale.x) * (Camera.mainCamera.transform.position.x - width / 2f) / (mapend.transform.position.x - width) - MapLeftOffset;
 		NowPosition.y = SelectBg.transform.localPosition.y;
 		NowPosition.z = SelectBg.transform.localPosition.z;
 		SelectBg.transform.localPosition = NowPosition;
@@ -807,9 +805,7 @@ public class PlayingGUIManager : MonoBehaviour
 			// yet, so newly revealed slots become valid targets.
 			if (IsShowHurtObjectID == 3)
 			{
-				GameObject[] array = GameObject.FindGameObjectsWithTag("Tower");
-				GameObject[] array2 = array;
-				foreach (GameObject gameObject in array2)
+				foreach (GameObject gameObject in GameObject.FindGameObjectsWithTag("Tower"))
 				{
 					TowerBaseControler component = gameObject.GetComponent<TowerBaseControler>();
 					if (gameObject.renderer.enabled && component.TowerObject == null && component.hurtObject != null)
@@ -822,7 +818,7 @@ public class PlayingGUIManager : MonoBehaviour
 			{
 				// Human skill 2 uses icon 1. It is forced here because ShowHurtObject copies
 				// IconID onto each marker.
-				if (GameManager.PlayerSelectForce == 0 && SkillType == 2)
+				if (GameManager.PlayerSelectForce == 0 && SkillType == SKILL_LIGHT)
 				{
 					IconID = 1;
 				}
@@ -880,14 +876,14 @@ public class PlayingGUIManager : MonoBehaviour
 	{
 		for (int i = 1; i < path.Length; i++)
 		{
-			float x = path[i - 1].x;
-			float x2 = path[i].x;
-			float y = path[i - 1].y;
-			float y2 = path[i].y;
-			if (Pox >= x && Pox <= x2)
+			float startX = path[i - 1].x;
+			float endX = path[i].x;
+			float startY = path[i - 1].y;
+			float endY = path[i].y;
+			if (Pox >= startX && Pox <= endX)
 			{
 				movepathid = i;
-				return new Vector3(Pox, (y + y2) / 2f, 1f);
+				return new Vector3(Pox, (startY + endY) / 2f, 1f);
 			}
 		}
 		if (Pox <= path[0].x)
@@ -916,7 +912,7 @@ public class PlayingGUIManager : MonoBehaviour
 				return;
 			}
 			GameObject gameObject = null;
-			gameObject = (UnityEngine.Object.Instantiate(init.C[0]) as GameObject);
+			gameObject = (UnityEngine.Object.Instantiate(init.C[initGame.C_Stone]) as GameObject);
 			movepathid = 0;
 			// Spends one held item and reports it before spawning. The counter is lowered even if
 			// the spawned object turns out to have no call unit.
@@ -1018,7 +1014,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				GameTaskControler.SaveTaskCount();
 			}
-			gameObject3 = (UnityEngine.Object.Instantiate(init.C[1]) as GameObject);
+			gameObject3 = (UnityEngine.Object.Instantiate(init.C[initGame.C_Skill]) as GameObject);
 			gameObject3.transform.position = getPath(vector2.x, vector2.y);
 			PlayerSkillAI component3 = gameObject3.GetComponent<PlayerSkillAI>();
 			component3.SkillIndex = 10;
@@ -1115,7 +1111,7 @@ public class PlayingGUIManager : MonoBehaviour
 		}
 		Ray ray = Camera.mainCamera.ScreenPointToRay(TouchPosition);
 		RaycastHit[] array = Physics.RaycastAll(ray);
-		if (SkillType == 7)
+		if (SkillType == SKILL_HumanTower)
 		{
 			if (array != null)
 			{
@@ -1129,7 +1125,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					GameObject gameObject = null;
 					UISkillCooling component = skilltarget[Human[SkillType]].GetComponent<UISkillCooling>();
-					gameObject = (UnityEngine.Object.Instantiate(init.HumanPrefab[8]) as GameObject);
+					gameObject = (UnityEngine.Object.Instantiate(init.HumanPrefab[initGame.HumanTower]) as GameObject);
 					gameObject.transform.parent = init.GameParentPanel;
 					// The tower is placed 1 unit nearer the camera in z than its slot so it draws
 					// in front of it.
@@ -1151,9 +1147,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					// After a build, every tower slot marker is hidden, and IsShowHurtObjectID is
 					// reset so Update stops lighting them again.
-					GameObject[] array2 = GameObject.FindGameObjectsWithTag("Tower");
-					GameObject[] array3 = array2;
-					foreach (GameObject gameObject2 in array3)
+					foreach (GameObject gameObject2 in GameObject.FindGameObjectsWithTag("Tower"))
 					{
 						TowerBaseControler component2 = gameObject2.GetComponent<TowerBaseControler>();
 						if (gameObject2.renderer.enabled && component2.hurtObject != null)
@@ -1161,9 +1155,7 @@ public class PlayingGUIManager : MonoBehaviour
 							component2.hurtObject.active = false;
 						}
 					}
-					UISprite[] componentsInChildren = skilltarget[Human[SkillType]].GetComponentsInChildren<UISprite>();
-					UISprite[] array4 = componentsInChildren;
-					foreach (UISprite uISprite in array4)
+					foreach (UISprite uISprite in skilltarget[Human[SkillType]].GetComponentsInChildren<UISprite>())
 					{
 						if (uISprite.gameObject.name == "Foreground")
 						{
@@ -1183,7 +1175,7 @@ public class PlayingGUIManager : MonoBehaviour
 			// armed.
 			return;
 		}
-		if (SkillType == 8)
+		if (SkillType == SKILL_SNOW)
 		{
 			Vector3 vector = Camera.mainCamera.ScreenToWorldPoint(TouchPosition);
 			if (vector.x > MapMiwuStartPosition + MapMiwuPosition)
@@ -1192,7 +1184,7 @@ public class PlayingGUIManager : MonoBehaviour
 			}
 			GameObject gameObject3 = null;
 			UISkillCooling component3 = skilltarget[Human[SkillType]].GetComponent<UISkillCooling>();
-			gameObject3 = (UnityEngine.Object.Instantiate(init.HumanPrefab[7]) as GameObject);
+			gameObject3 = (UnityEngine.Object.Instantiate(init.HumanPrefab[initGame.HumanSkillSnow]) as GameObject);
 			gameObject3.transform.position = getPath(vector.x, vector.y);
 			playercastle.playerMp -= skillMakePrice[component3.skillindex];
 			PlayerSkillAI component4 = gameObject3.GetComponent<PlayerSkillAI>();
@@ -1209,9 +1201,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				GameTaskControler.SaveTaskCount();
 			}
-			UISprite[] componentsInChildren2 = skilltarget[Human[SkillType]].GetComponentsInChildren<UISprite>();
-			UISprite[] array5 = componentsInChildren2;
-			foreach (UISprite uISprite2 in array5)
+			foreach (UISprite uISprite2 in skilltarget[Human[SkillType]].GetComponentsInChildren<UISprite>())
 			{
 				if (uISprite2.gameObject.name == "Foreground")
 				{
@@ -1251,9 +1241,9 @@ public class PlayingGUIManager : MonoBehaviour
 		{
 			GameObject gameObject4 = null;
 			UISkillCooling component6 = skilltarget[Human[SkillType]].GetComponent<UISkillCooling>();
-			if (SkillType == 3)
+			if (SkillType == SKILL_FLASH)
 			{
-				gameObject4 = (UnityEngine.Object.Instantiate(init.HumanPrefab[6]) as GameObject);
+				gameObject4 = (UnityEngine.Object.Instantiate(init.HumanPrefab[initGame.HumanSkillFlash]) as GameObject);
 				gameObject4.transform.position = enemyAI.gameObject.transform.position;
 				playercastle.playerMp -= skillMakePrice[component6.skillindex];
 				PlayerSkillAI component7 = gameObject4.GetComponent<PlayerSkillAI>();
@@ -1272,9 +1262,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					GameTaskControler.SaveTaskCount();
 				}
-				GameObject[] array6 = GameObject.FindGameObjectsWithTag("Player");
-				GameObject[] array7 = array6;
-				foreach (GameObject gameObject5 in array7)
+				foreach (GameObject gameObject5 in GameObject.FindGameObjectsWithTag("Player"))
 				{
 					EnemyAI component8 = gameObject5.GetComponent<EnemyAI>();
 					// Skill 3 affects enemies (froceID 1), so only enemy markers are hidden
@@ -1285,9 +1273,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 			}
-			else if (SkillType == 2)
+			else if (SkillType == SKILL_LIGHT)
 			{
-				gameObject4 = (UnityEngine.Object.Instantiate(init.HumanPrefab[5]) as GameObject);
+				gameObject4 = (UnityEngine.Object.Instantiate(init.HumanPrefab[initGame.HumanSkillLight]) as GameObject);
 				gameObject4.transform.position = enemyAI.gameObject.transform.position;
 				playercastle.playerMp -= skillMakePrice[component6.skillindex];
 				// Sets tutorial variable 5 to 4 on level 1 once the skill has been cast, for the
@@ -1312,9 +1300,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					GameTaskControler.SaveTaskCount();
 				}
-				GameObject[] array8 = GameObject.FindGameObjectsWithTag("Player");
-				GameObject[] array9 = array8;
-				foreach (GameObject gameObject6 in array9)
+				foreach (GameObject gameObject6 in GameObject.FindGameObjectsWithTag("Player"))
 				{
 					EnemyAI component10 = gameObject6.GetComponent<EnemyAI>();
 					if (component10.froceID == 0 && component10.hurtObject[0] != null)
@@ -1323,9 +1309,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 			}
-			UISprite[] componentsInChildren3 = skilltarget[Human[SkillType]].GetComponentsInChildren<UISprite>();
-			UISprite[] array10 = componentsInChildren3;
-			foreach (UISprite uISprite3 in array10)
+			foreach (UISprite uISprite3 in skilltarget[Human[SkillType]].GetComponentsInChildren<UISprite>())
 			{
 				if (uISprite3.gameObject.name == "Foreground")
 				{
@@ -1349,7 +1333,7 @@ public class PlayingGUIManager : MonoBehaviour
 		}
 		Ray ray = Camera.mainCamera.ScreenPointToRay(TouchPosition);
 		RaycastHit[] array = Physics.RaycastAll(ray);
-		if (SkillType == 6)
+		if (SkillType == SKILL_ElvesTower)
 		{
 			if (array != null)
 			{
@@ -1361,16 +1345,14 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					GameObject gameObject = null;
 					UISkillCooling component = skilltarget[Elves[SkillType]].GetComponent<UISkillCooling>();
-					gameObject = (UnityEngine.Object.Instantiate(init.ElvesPrefab[9]) as GameObject);
+					gameObject = (UnityEngine.Object.Instantiate(init.ElvesPrefab[initGame.ElvesTower]) as GameObject);
 					gameObject.transform.parent = init.GameParentPanel;
 					gameObject.transform.position = CTools.getVector3(array[i].collider.gameObject.transform.position.x, array[i].collider.gameObject.transform.position.y, array[i].collider.gameObject.transform.position.z - 1f);
 					playercastle.playerGolds -= skillMakePrice[component.skillindex];
 					component.AnimationMoney.setPressState(skillMakePrice[component.skillindex].ToString());
 					component.now_time = max_maketime[component.skillindex];
 					array[i].collider.gameObject.GetComponent<TowerBaseControler>().TowerObject = gameObject;
-					GameObject[] array2 = GameObject.FindGameObjectsWithTag("Tower");
-					GameObject[] array3 = array2;
-					foreach (GameObject gameObject2 in array3)
+					foreach (GameObject gameObject2 in GameObject.FindGameObjectsWithTag("Tower"))
 					{
 						TowerBaseControler component2 = gameObject2.GetComponent<TowerBaseControler>();
 						if (gameObject2.renderer.enabled && component2.hurtObject != null)
@@ -1378,9 +1360,7 @@ public class PlayingGUIManager : MonoBehaviour
 							component2.hurtObject.active = false;
 						}
 					}
-					UISprite[] componentsInChildren = skilltarget[Elves[SkillType]].GetComponentsInChildren<UISprite>();
-					UISprite[] array4 = componentsInChildren;
-					foreach (UISprite uISprite in array4)
+					foreach (UISprite uISprite in skilltarget[Elves[SkillType]].GetComponentsInChildren<UISprite>())
 					{
 						if (uISprite.gameObject.name == "Foreground")
 						{
@@ -1395,7 +1375,7 @@ public class PlayingGUIManager : MonoBehaviour
 			}
 			return;
 		}
-		if (SkillType == 2)
+		if (SkillType == SKILL_ARROWS)
 		{
 			Vector3 vector = Camera.mainCamera.ScreenToWorldPoint(TouchPosition);
 			if (vector.x > MapMiwuStartPosition + MapMiwuPosition)
@@ -1404,7 +1384,7 @@ public class PlayingGUIManager : MonoBehaviour
 			}
 			GameObject gameObject3 = null;
 			UISkillCooling component3 = skilltarget[Elves[SkillType]].GetComponent<UISkillCooling>();
-			gameObject3 = (UnityEngine.Object.Instantiate(init.ElvesPrefab[8]) as GameObject);
+			gameObject3 = (UnityEngine.Object.Instantiate(init.ElvesPrefab[initGame.ElvesSkillArrows]) as GameObject);
 			gameObject3.transform.position = getPath(vector.x, vector.y);
 			playercastle.playerMp -= skillMakePrice[component3.skillindex];
 			component3.AnimationMoney.setPressState(skillMakePrice[component3.skillindex].ToString());
@@ -1421,9 +1401,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				GameTaskControler.SaveTaskCount();
 			}
-			UISprite[] componentsInChildren2 = skilltarget[Elves[SkillType]].GetComponentsInChildren<UISprite>();
-			UISprite[] array5 = componentsInChildren2;
-			foreach (UISprite uISprite2 in array5)
+			foreach (UISprite uISprite2 in skilltarget[Elves[SkillType]].GetComponentsInChildren<UISprite>())
 			{
 				if (uISprite2.gameObject.name == "Foreground")
 				{
@@ -1434,7 +1412,7 @@ public class PlayingGUIManager : MonoBehaviour
 			SkillType = 0;
 			return;
 		}
-		if (SkillType == 9)
+		if (SkillType == SKILL_CALL)
 		{
 			Vector3 vector2 = Camera.mainCamera.ScreenToWorldPoint(TouchPosition);
 			if (vector2.x > MapMiwuStartPosition + MapMiwuPosition)
@@ -1443,7 +1421,7 @@ public class PlayingGUIManager : MonoBehaviour
 			}
 			GameObject gameObject4 = null;
 			UISkillCooling component5 = skilltarget[Elves[SkillType]].GetComponent<UISkillCooling>();
-			gameObject4 = (UnityEngine.Object.Instantiate(init.ElvesPrefab[7]) as GameObject);
+			gameObject4 = (UnityEngine.Object.Instantiate(init.ElvesPrefab[initGame.ElvesSkillCall]) as GameObject);
 			movepathid = 0;
 			gameObject4.transform.position = getPath(vector2.x, vector2.y);
 			playercastle.playerMp -= skillMakePrice[component5.skillindex];
@@ -1470,9 +1448,7 @@ public class PlayingGUIManager : MonoBehaviour
 				gameObject5.SendMessage("changepath", setpath);
 			}
 			component5.now_time = max_maketime[component5.skillindex];
-			UISprite[] componentsInChildren3 = skilltarget[Elves[SkillType]].GetComponentsInChildren<UISprite>();
-			UISprite[] array6 = componentsInChildren3;
-			foreach (UISprite uISprite3 in array6)
+			foreach (UISprite uISprite3 in skilltarget[Elves[SkillType]].GetComponentsInChildren<UISprite>())
 			{
 				if (uISprite3.gameObject.name == "Foreground")
 				{
@@ -1510,9 +1486,9 @@ public class PlayingGUIManager : MonoBehaviour
 		{
 			GameObject gameObject6 = null;
 			UISkillCooling component9 = skilltarget[Elves[SkillType]].GetComponent<UISkillCooling>();
-			if (SkillType == 5)
+			if (SkillType == SKILL_COPY)
 			{
-				gameObject6 = (UnityEngine.Object.Instantiate(init.ElvesPrefab[6]) as GameObject);
+				gameObject6 = (UnityEngine.Object.Instantiate(init.ElvesPrefab[initGame.ElvesSkillCopy]) as GameObject);
 				gameObject6.transform.position = enemyAI.gameObject.transform.position;
 				// This skill's price is not a table value but half the chosen unit's max HP,
 				// rounded down by integer division. Example: maxHp 121 costs 60 mana. The marker
@@ -1548,9 +1524,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					GameTaskControler.SaveTaskCount();
 				}
-				GameObject[] array7 = GameObject.FindGameObjectsWithTag("Player");
-				GameObject[] array8 = array7;
-				foreach (GameObject gameObject7 in array8)
+				foreach (GameObject gameObject7 in GameObject.FindGameObjectsWithTag("Player"))
 				{
 					EnemyAI component11 = gameObject7.GetComponent<EnemyAI>();
 					if (component11.froceID == 0 && component11.hurtObject[0] != null)
@@ -1559,9 +1533,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 			}
-			else if (SkillType == 3)
+			else if (SkillType == SKILL_INVINCIBLE)
 			{
-				gameObject6 = (UnityEngine.Object.Instantiate(init.ElvesPrefab[5]) as GameObject);
+				gameObject6 = (UnityEngine.Object.Instantiate(init.ElvesPrefab[initGame.ElvesSkillInvincible]) as GameObject);
 				gameObject6.transform.position = enemyAI.gameObject.transform.position;
 				playercastle.playerMp -= skillMakePrice[component9.skillindex];
 				component9.AnimationMoney.setPressState(skillMakePrice[component9.skillindex].ToString());
@@ -1580,9 +1554,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					GameTaskControler.SaveTaskCount();
 				}
-				GameObject[] array9 = GameObject.FindGameObjectsWithTag("Player");
-				GameObject[] array10 = array9;
-				foreach (GameObject gameObject8 in array10)
+				foreach (GameObject gameObject8 in GameObject.FindGameObjectsWithTag("Player"))
 				{
 					EnemyAI component13 = gameObject8.GetComponent<EnemyAI>();
 					if (component13.froceID == 0 && component13.hurtObject[0] != null)
@@ -1591,9 +1563,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 			}
-			UISprite[] componentsInChildren4 = skilltarget[Elves[SkillType]].GetComponentsInChildren<UISprite>();
-			UISprite[] array11 = componentsInChildren4;
-			foreach (UISprite uISprite4 in array11)
+			foreach (UISprite uISprite4 in skilltarget[Elves[SkillType]].GetComponentsInChildren<UISprite>())
 			{
 				if (uISprite4.gameObject.name == "Foreground")
 				{
@@ -1617,7 +1587,7 @@ public class PlayingGUIManager : MonoBehaviour
 		}
 		Ray ray = Camera.mainCamera.ScreenPointToRay(TouchPosition);
 		RaycastHit[] array = Physics.RaycastAll(ray);
-		if (SkillType == 5)
+		if (SkillType == SKILL_OrcsTower)
 		{
 			if (array != null)
 			{
@@ -1629,16 +1599,14 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					GameObject gameObject = null;
 					UISkillCooling component = skilltarget[Orcs[SkillType]].GetComponent<UISkillCooling>();
-					gameObject = (UnityEngine.Object.Instantiate(init.OrcsPrefab[8]) as GameObject);
+					gameObject = (UnityEngine.Object.Instantiate(init.OrcsPrefab[initGame.OrcsTower]) as GameObject);
 					gameObject.transform.parent = init.GameParentPanel;
 					gameObject.transform.position = CTools.getVector3(array[i].collider.gameObject.transform.position.x, array[i].collider.gameObject.transform.position.y, array[i].collider.gameObject.transform.position.z - 1f);
 					playercastle.playerGolds -= skillMakePrice[component.skillindex];
 					component.AnimationMoney.setPressState(skillMakePrice[component.skillindex].ToString());
 					component.now_time = max_maketime[component.skillindex];
 					array[i].collider.gameObject.GetComponent<TowerBaseControler>().TowerObject = gameObject;
-					GameObject[] array2 = GameObject.FindGameObjectsWithTag("Tower");
-					GameObject[] array3 = array2;
-					foreach (GameObject gameObject2 in array3)
+					foreach (GameObject gameObject2 in GameObject.FindGameObjectsWithTag("Tower"))
 					{
 						TowerBaseControler component2 = gameObject2.GetComponent<TowerBaseControler>();
 						if (gameObject2.renderer.enabled && component2.hurtObject != null)
@@ -1646,9 +1614,7 @@ public class PlayingGUIManager : MonoBehaviour
 							component2.hurtObject.active = false;
 						}
 					}
-					UISprite[] componentsInChildren = skilltarget[Orcs[SkillType]].GetComponentsInChildren<UISprite>();
-					UISprite[] array4 = componentsInChildren;
-					foreach (UISprite uISprite in array4)
+					foreach (UISprite uISprite in skilltarget[Orcs[SkillType]].GetComponentsInChildren<UISprite>())
 					{
 						if (uISprite.gameObject.name == "Foreground")
 						{
@@ -1663,7 +1629,7 @@ public class PlayingGUIManager : MonoBehaviour
 			}
 			return;
 		}
-		if (SkillType == 4)
+		if (SkillType == SKILL_BOMB)
 		{
 			Vector3 vector = Camera.mainCamera.ScreenToWorldPoint(TouchPosition);
 			if (vector.x > MapMiwuStartPosition + MapMiwuPosition)
@@ -1672,7 +1638,7 @@ public class PlayingGUIManager : MonoBehaviour
 			}
 			GameObject gameObject3 = null;
 			UISkillCooling component3 = skilltarget[Orcs[SkillType]].GetComponent<UISkillCooling>();
-			gameObject3 = (UnityEngine.Object.Instantiate(init.OrcsPrefab[7]) as GameObject);
+			gameObject3 = (UnityEngine.Object.Instantiate(init.OrcsPrefab[initGame.OrcsSkillPoisonbomb]) as GameObject);
 			gameObject3.transform.position = getPath(vector.x, vector.y);
 			// Like the call drop, this cast may sit up to 250 below the path at the touched y.
 			if (vector.y < gameObject3.transform.position.y && vector.y >= gameObject3.transform.position.y - 250f)
@@ -1699,9 +1665,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				GameTaskControler.SaveTaskCount();
 			}
-			UISprite[] componentsInChildren = skilltarget[Orcs[SkillType]].GetComponentsInChildren<UISprite>();
-			UISprite[] array2 = componentsInChildren;
-			foreach (UISprite uISprite2 in array2)
+			foreach (UISprite uISprite2 in skilltarget[Orcs[SkillType]].GetComponentsInChildren<UISprite>())
 			{
 				if (uISprite2.gameObject.name == "Foreground")
 				{
@@ -1739,7 +1703,7 @@ public class PlayingGUIManager : MonoBehaviour
 		{
 			GameObject gameObject4 = null;
 			UISkillCooling component6 = skilltarget[Orcs[SkillType]].GetComponent<UISkillCooling>();
-			if (SkillType == 6)
+			if (SkillType == SKILL_TRAP)
 			{
 				// Turns an enemy to the player's side. The enemy's sixth marker object is switched
 				// on as a unit of its own, set to force 0 and walking in direction 1, and
@@ -1764,9 +1728,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					GameTaskControler.SaveTaskCount();
 				}
-				GameObject[] array6 = GameObject.FindGameObjectsWithTag("Player");
-				GameObject[] array7 = array6;
-				foreach (GameObject gameObject5 in array7)
+				foreach (GameObject gameObject5 in GameObject.FindGameObjectsWithTag("Player"))
 				{
 					EnemyAI component8 = gameObject5.GetComponent<EnemyAI>();
 					if (component8.froceID == 1 && component8.hurtObject[0] != null)
@@ -1775,9 +1737,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 			}
-			else if (SkillType == 8)
+			else if (SkillType == SKILL_SACRIFICE)
 			{
-				gameObject4 = (UnityEngine.Object.Instantiate(init.OrcsPrefab[5]) as GameObject);
+				gameObject4 = (UnityEngine.Object.Instantiate(init.OrcsPrefab[initGame.OrcsSkillSacrifice]) as GameObject);
 				gameObject4.transform.position = enemyAI.gameObject.transform.position;
 				playercastle.playerMp -= skillMakePrice[component6.skillindex];
 				component6.AnimationMoney.setPressState(skillMakePrice[component6.skillindex].ToString());
@@ -1811,9 +1773,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					GameTaskControler.SaveTaskCount();
 				}
-				GameObject[] array8 = GameObject.FindGameObjectsWithTag("Player");
-				GameObject[] array9 = array8;
-				foreach (GameObject gameObject6 in array9)
+				foreach (GameObject gameObject6 in GameObject.FindGameObjectsWithTag("Player"))
 				{
 					EnemyAI component10 = gameObject6.GetComponent<EnemyAI>();
 					if (component10.froceID == 0 && component10.hurtObject[0] != null)
@@ -1822,9 +1782,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 			}
-			UISprite[] componentsInChildren2 = skilltarget[Orcs[SkillType]].GetComponentsInChildren<UISprite>();
-			UISprite[] array10 = componentsInChildren2;
-			foreach (UISprite uISprite3 in array10)
+			foreach (UISprite uISprite3 in skilltarget[Orcs[SkillType]].GetComponentsInChildren<UISprite>())
 			{
 				if (uISprite3.gameObject.name == "Foreground")
 				{
@@ -1844,9 +1802,9 @@ public class PlayingGUIManager : MonoBehaviour
 	private void SkillControl(Vector3 TouchPosition)
 	{
 		Ray ray = UICameraUsed.ScreenPointToRay(TouchPosition);
-		LayerMask value = 1 << LayerMask.NameToLayer("GUI");
+		LayerMask guiMask = 1 << LayerMask.NameToLayer("GUI");
 		RaycastHit hitInfo;
-		if (Physics.Raycast(ray, out hitInfo, 100f, value.value))
+		if (Physics.Raycast(ray, out hitInfo, 100f, guiMask.value))
 		{
 			return;
 		}
@@ -1924,9 +1882,7 @@ public class PlayingGUIManager : MonoBehaviour
 			return;
 		}
 		float frontX = 0f;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		foreach (GameObject gameObject in GameObject.FindGameObjectsWithTag("Player"))
 		{
 			EnemyAI component = gameObject.GetComponent<EnemyAI>();
 			// Units off the level and EnemyID 7 are skipped. frontX is updated before the icon
@@ -1948,7 +1904,7 @@ public class PlayingGUIManager : MonoBehaviour
 			// World x to minimap x: 750 * x / mapend.x - 300. World 0 gives -300 and mapend.x
 			// gives 450, so the strip is 750 units long and starts 300 left of the parent's
 			// origin. Units outside 0..mapend.x are skipped above, so icons never leave the strip.
-			component.uimap.transform.localPosition = CTools.getVector3(750f * component.transform.position.x / mapend.transform.position.x - 300f, 0f, 0f);
+			component.uimap.transform.localPosition = CTools.getVector3(MapLength * component.transform.position.x / mapend.transform.position.x - MapLeftOffset, 0f, 0f);
 			if (component.froceID == 0)
 			{
 				// Castles (EnemyID 6) are always drawn, whatever the fog. Peasants and other units
@@ -2040,9 +1996,7 @@ public class PlayingGUIManager : MonoBehaviour
 			PreMapMiwuPosition = frontX;
 		}
 		MapMiwu.transform.localPosition = CTools.getVector3(MapMiwuStartPosition + MapMiwuPosition, MapMiwu.transform.localPosition.y, -1.9f);
-		array = GameObject.FindGameObjectsWithTag("Gold");
-		GameObject[] array3 = array;
-		foreach (GameObject gameObject2 in array3)
+		foreach (GameObject gameObject2 in GameObject.FindGameObjectsWithTag("Gold"))
 		{
 			GoldAI component3 = gameObject2.GetComponent<GoldAI>();
 			// Gold icons show no matter where the fog is.
@@ -2052,7 +2006,7 @@ public class PlayingGUIManager : MonoBehaviour
 			}
 			UISprite component4 = component3.uimap.GetComponent<UISprite>();
 			component3.uimap.transform.parent = GUIParent;
-			NowPosition.x = 750f * component3.transform.position.x / mapend.transform.position.x - 300f;
+			NowPosition.x = MapLength * component3.transform.position.x / mapend.transform.position.x - MapLeftOffset;
 			NowPosition.y = 0f;
 			NowPosition.z = 0f;
 			component3.uimap.transform.localPosition = NowPosition;
@@ -2110,15 +2064,11 @@ public class PlayingGUIManager : MonoBehaviour
 			}
 			UISkillCooling component = skilltarget[i].GetComponent<UISkillCooling>();
 			component.setVisible(enable);
-			UISprite[] componentsInChildren = skilltarget[i].GetComponentsInChildren<UISprite>();
-			UISprite[] array = componentsInChildren;
-			foreach (UISprite uISprite in array)
+			foreach (UISprite uISprite in skilltarget[i].GetComponentsInChildren<UISprite>())
 			{
 				uISprite.enabled = enable;
 			}
-			UILabel[] componentsInChildren2 = skilltarget[i].GetComponentsInChildren<UILabel>();
-			UILabel[] array2 = componentsInChildren2;
-			foreach (UILabel uILabel in array2)
+			foreach (UILabel uILabel in skilltarget[i].GetComponentsInChildren<UILabel>())
 			{
 				uILabel.enabled = enable;
 			}
@@ -2286,9 +2236,7 @@ public class PlayingGUIManager : MonoBehaviour
 	/// </summary>
 	private void ShowHurtObject(int forceid)
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		foreach (GameObject gameObject in GameObject.FindGameObjectsWithTag("Player"))
 		{
 			EnemyAI component = gameObject.GetComponent<EnemyAI>();
 			if (forceid == 4)
@@ -2376,9 +2324,7 @@ public class PlayingGUIManager : MonoBehaviour
 	/// </summary>
 	private void ClearHurtObject()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		foreach (GameObject gameObject in GameObject.FindGameObjectsWithTag("Player"))
 		{
 			EnemyAI component = gameObject.GetComponent<EnemyAI>();
 			if (component.hurtObject[0] != null)
@@ -2386,9 +2332,7 @@ public class PlayingGUIManager : MonoBehaviour
 				component.hurtObject[0].active = false;
 			}
 		}
-		array = GameObject.FindGameObjectsWithTag("Tower");
-		GameObject[] array3 = array;
-		foreach (GameObject gameObject2 in array3)
+		foreach (GameObject gameObject2 in GameObject.FindGameObjectsWithTag("Tower"))
 		{
 			TowerBaseControler component2 = gameObject2.GetComponent<TowerBaseControler>();
 			if (component2.hurtObject != null)
@@ -2407,9 +2351,7 @@ public class PlayingGUIManager : MonoBehaviour
 		SkillType = 0;
 		IsShowHurtObjectID = -1;
 		ClearHurtObject();
-		UISprite[] componentsInChildren = Cobject.GetComponentsInChildren<UISprite>();
-		UISprite[] array = componentsInChildren;
-		foreach (UISprite uISprite in array)
+		foreach (UISprite uISprite in Cobject.GetComponentsInChildren<UISprite>())
 		{
 			if (uISprite.gameObject.name == "Foreground")
 			{
@@ -2423,20 +2365,20 @@ public class PlayingGUIManager : MonoBehaviour
 	/// Tutorial-only spawn. It skips the cooldown, price and cap checks that ButtonClick makes,
 	/// still charges gold and starts the cooldown, and ends the tutorial lock.
 	/// </summary>
-	private GameObject CreatObject(GameObject Cobject, UISkillCooling skillAI)
+	private GameObject CreatObject(GameObject prefab, UISkillCooling skillAI)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Cobject) as GameObject;
-		gameObject.transform.parent = init.GameParentPanel;
+		GameObject unit = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		unit.transform.parent = init.GameParentPanel;
 		setpath[0] = init.selectpath;
 		setpath[1] = init.startpath;
 		setpath[2] = init.endpath;
-		gameObject.SendMessage("changepath", setpath);
+		unit.SendMessage("changepath", setpath);
 		GameOver.playerProduce++;
 		playercastle.playerGolds -= skillMakePrice[skillAI.skillindex];
 		skillAI.now_time = max_maketime[skillAI.skillindex];
 		skillAI.AnimationMoney.setPressState(skillMakePrice[skillAI.skillindex].ToString());
 		IsInTeaching = false;
-		return gameObject;
+		return unit;
 	}
 
 	/// <summary>
@@ -2456,15 +2398,15 @@ public class PlayingGUIManager : MonoBehaviour
 				// step 6, which also hands the new unit to the script and moves on to step 7.
 				if (component.skillindex == 0 && ScriptGlobleDate.Script_LocalSystemVariates[0] == 1)
 				{
-					CreatObject(init.HumanPrefab[0], component);
+					CreatObject(init.HumanPrefab[initGame.HumanPeasant], component);
 				}
 				else if (component.skillindex == 0 && ScriptGlobleDate.Script_LocalSystemVariates[0] == 3)
 				{
-					CreatObject(init.HumanPrefab[0], component);
+					CreatObject(init.HumanPrefab[initGame.HumanPeasant], component);
 				}
 				else if (component.skillindex == 1 && ScriptGlobleDate.Script_LocalSystemVariates[0] == 6)
 				{
-					GameObject gameObject = CreatObject(init.HumanPrefab[1], component);
+					GameObject gameObject = CreatObject(init.HumanPrefab[initGame.HumanFootman], component);
 					if (GUIControler.GameSelectLevel == 1 && ScriptGlobleDate.Script_LocalSystemVariates[0] == 6)
 					{
 						ScriptObject.MoveObject = gameObject;
@@ -2501,7 +2443,7 @@ public class PlayingGUIManager : MonoBehaviour
 				// nothing and gives no sound.
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && init.PlayerpeasantNum < 10 && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(init.HumanPrefab[0]) as GameObject;
+					GameObject gameObject = UnityEngine.Object.Instantiate(init.HumanPrefab[initGame.HumanPeasant]) as GameObject;
 					gameObject.transform.parent = init.GameParentPanel;
 					setpath[0] = init.selectpath;
 					setpath[1] = init.startpath;
@@ -2524,7 +2466,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(init.HumanPrefab[1]) as GameObject;
+					GameObject gameObject2 = UnityEngine.Object.Instantiate(init.HumanPrefab[initGame.HumanFootman]) as GameObject;
 					gameObject2.transform.parent = init.GameParentPanel;
 					setpath[0] = init.selectpath;
 					setpath[1] = init.startpath;
@@ -2541,7 +2483,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 				break;
-			case 2:
+			case SKILL_LIGHT:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerMp)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerMp)
@@ -2560,11 +2502,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 2;
+						SkillType = SKILL_LIGHT;
 						IsShowHurtObjectID = 2;
-						GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
-						GameObject[] array2 = array;
-						foreach (GameObject gameObject3 in array2)
+						foreach (GameObject gameObject3 in GameObject.FindGameObjectsWithTag("Player"))
 						{
 							EnemyAI component2 = gameObject3.GetComponent<EnemyAI>();
 							// Lights damaged own units at once so targets show before the next
@@ -2581,7 +2521,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 				break;
-			case 3:
+			case SKILL_FLASH:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerMp)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerMp)
@@ -2598,11 +2538,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 3;
+						SkillType = SKILL_FLASH;
 						IsShowHurtObjectID = 1;
-						GameObject[] array3 = GameObject.FindGameObjectsWithTag("Player");
-						GameObject[] array4 = array3;
-						foreach (GameObject gameObject4 in array4)
+						foreach (GameObject gameObject4 in GameObject.FindGameObjectsWithTag("Player"))
 						{
 							EnemyAI component4 = gameObject4.GetComponent<EnemyAI>();
 							if (component4.froceID == 1 && gameObject4.renderer.enabled && component4.curHp > 0 && component4.hurtObject[0] != null)
@@ -2627,7 +2565,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject5 = UnityEngine.Object.Instantiate(init.HumanPrefab[3]) as GameObject;
+					GameObject gameObject5 = UnityEngine.Object.Instantiate(init.HumanPrefab[initGame.HumanPaladin]) as GameObject;
 					gameObject5.transform.parent = init.GameParentPanel;
 					setpath[0] = init.selectpath;
 					setpath[1] = init.startpath;
@@ -2650,7 +2588,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject6 = UnityEngine.Object.Instantiate(init.HumanPrefab[4]) as GameObject;
+					GameObject gameObject6 = UnityEngine.Object.Instantiate(init.HumanPrefab[initGame.HumanChariot]) as GameObject;
 					gameObject6.transform.parent = init.GameParentPanel;
 					setpath[0] = init.selectpath;
 					setpath[1] = init.startpath;
@@ -2683,7 +2621,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject7 = UnityEngine.Object.Instantiate(init.HumanPrefab[2]) as GameObject;
+					GameObject gameObject7 = UnityEngine.Object.Instantiate(init.HumanPrefab[initGame.HumanGunner]) as GameObject;
 					gameObject7.transform.parent = init.GameParentPanel;
 					setpath[0] = init.selectpath;
 					setpath[1] = init.startpath;
@@ -2701,7 +2639,7 @@ public class PlayingGUIManager : MonoBehaviour
 					component.AnimationMoney.setPressState(skillMakePrice[component.skillindex].ToString());
 				}
 				break;
-			case 7:
+			case SKILL_HumanTower:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerGolds)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerGolds)
@@ -2718,11 +2656,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 7;
+						SkillType = SKILL_HumanTower;
 						IsShowHurtObjectID = 3;
-						GameObject[] array5 = GameObject.FindGameObjectsWithTag("Tower");
-						GameObject[] array6 = array5;
-						foreach (GameObject gameObject8 in array6)
+						foreach (GameObject gameObject8 in GameObject.FindGameObjectsWithTag("Tower"))
 						{
 							TowerBaseControler component6 = gameObject8.GetComponent<TowerBaseControler>();
 							if (gameObject8.renderer.enabled && component6.TowerObject == null && component6.hurtObject != null)
@@ -2733,7 +2669,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 				break;
-			case 8:
+			case SKILL_SNOW:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerMp)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerMp)
@@ -2750,7 +2686,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 8;
+						SkillType = SKILL_SNOW;
 					}
 				}
 				break;
@@ -2777,7 +2713,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && init.PlayerpeasantNum < 10 && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject9 = UnityEngine.Object.Instantiate(init.ElvesPrefab[0]) as GameObject;
+					GameObject gameObject9 = UnityEngine.Object.Instantiate(init.ElvesPrefab[initGame.ElvesPeasant]) as GameObject;
 					gameObject9.transform.parent = init.GameParentPanel;
 					setpath[0] = init.selectpath;
 					setpath[1] = init.startpath;
@@ -2800,7 +2736,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject10 = UnityEngine.Object.Instantiate(init.ElvesPrefab[1]) as GameObject;
+					GameObject gameObject10 = UnityEngine.Object.Instantiate(init.ElvesPrefab[initGame.ElvesNear]) as GameObject;
 					gameObject10.transform.parent = init.GameParentPanel;
 					setpath[0] = init.selectpath;
 					setpath[1] = init.startpath;
@@ -2812,7 +2748,7 @@ public class PlayingGUIManager : MonoBehaviour
 					component.AnimationMoney.setPressState(skillMakePrice[component.skillindex].ToString());
 				}
 				break;
-			case 2:
+			case SKILL_ARROWS:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerMp)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerMp)
@@ -2829,11 +2765,11 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 2;
+						SkillType = SKILL_ARROWS;
 					}
 				}
 				break;
-			case 3:
+			case SKILL_INVINCIBLE:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerMp)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerMp)
@@ -2850,11 +2786,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 3;
+						SkillType = SKILL_INVINCIBLE;
 						IsShowHurtObjectID = 0;
-						GameObject[] array7 = GameObject.FindGameObjectsWithTag("Player");
-						GameObject[] array8 = array7;
-						foreach (GameObject gameObject11 in array8)
+						foreach (GameObject gameObject11 in GameObject.FindGameObjectsWithTag("Player"))
 						{
 							EnemyAI component7 = gameObject11.GetComponent<EnemyAI>();
 							if (component7.froceID == 0 && gameObject11.renderer.enabled && component7.curHp > 0 && component7.hurtObject[0] != null)
@@ -2879,7 +2813,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject12 = UnityEngine.Object.Instantiate(init.ElvesPrefab[2]) as GameObject;
+					GameObject gameObject12 = UnityEngine.Object.Instantiate(init.ElvesPrefab[initGame.ElvesFar]) as GameObject;
 					gameObject12.transform.parent = init.GameParentPanel;
 					setpath[0] = init.selectpath;
 					setpath[1] = init.startpath;
@@ -2891,7 +2825,7 @@ public class PlayingGUIManager : MonoBehaviour
 					component.AnimationMoney.setPressState(skillMakePrice[component.skillindex].ToString());
 				}
 				break;
-			case 5:
+			case SKILL_COPY:
 				// This skill has no price gate at press time, because its cost depends on the
 				// target. Affordability is checked per unit when lighting targets.
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f)
@@ -2902,11 +2836,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 5;
+						SkillType = SKILL_COPY;
 						IsShowHurtObjectID = 4;
-						GameObject[] array9 = GameObject.FindGameObjectsWithTag("Player");
-						GameObject[] array10 = array9;
-						foreach (GameObject gameObject13 in array10)
+						foreach (GameObject gameObject13 in GameObject.FindGameObjectsWithTag("Player"))
 						{
 							EnemyAI component9 = gameObject13.GetComponent<EnemyAI>();
 							// A unit is a target only if it is own, visible, alive, has a marker
@@ -2924,7 +2856,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 				break;
-			case 6:
+			case SKILL_ElvesTower:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerGolds)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerGolds)
@@ -2941,11 +2873,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 6;
+						SkillType = SKILL_ElvesTower;
 						IsShowHurtObjectID = 3;
-						GameObject[] array11 = GameObject.FindGameObjectsWithTag("Tower");
-						GameObject[] array12 = array11;
-						foreach (GameObject gameObject14 in array12)
+						foreach (GameObject gameObject14 in GameObject.FindGameObjectsWithTag("Tower"))
 						{
 							TowerBaseControler component11 = gameObject14.GetComponent<TowerBaseControler>();
 							if (gameObject14.renderer.enabled && component11.TowerObject == null && component11.hurtObject != null)
@@ -2967,7 +2897,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject15 = UnityEngine.Object.Instantiate(init.ElvesPrefab[3]) as GameObject;
+					GameObject gameObject15 = UnityEngine.Object.Instantiate(init.ElvesPrefab[initGame.ElvesDruid]) as GameObject;
 					gameObject15.transform.parent = init.GameParentPanel;
 					setpath[0] = init.selectpath;
 					setpath[1] = init.startpath;
@@ -2981,7 +2911,7 @@ public class PlayingGUIManager : MonoBehaviour
 				break;
 			case 8:
 				break;
-			case 9:
+			case SKILL_CALL:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerMp)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerMp)
@@ -2998,7 +2928,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 9;
+						SkillType = SKILL_CALL;
 					}
 				}
 				break;
@@ -3013,7 +2943,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject16 = UnityEngine.Object.Instantiate(init.ElvesPrefab[4]) as GameObject;
+					GameObject gameObject16 = UnityEngine.Object.Instantiate(init.ElvesPrefab[initGame.ElvesPanda]) as GameObject;
 					gameObject16.transform.parent = init.GameParentPanel;
 					setpath[0] = init.selectpath;
 					setpath[1] = init.startpath;
@@ -3044,7 +2974,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && init.PlayerpeasantNum < 10 && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject17 = UnityEngine.Object.Instantiate(init.OrcsPrefab[0]) as GameObject;
+					GameObject gameObject17 = UnityEngine.Object.Instantiate(init.OrcsPrefab[initGame.OrcsPeasant]) as GameObject;
 					gameObject17.transform.parent = init.GameParentPanel;
 					// When PlayerNotInit is set, Orcs units appear at the player's castle and skip
 					// their own path start; the lane is still assigned below.
@@ -3075,7 +3005,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject18 = UnityEngine.Object.Instantiate(init.OrcsPrefab[1]) as GameObject;
+					GameObject gameObject18 = UnityEngine.Object.Instantiate(init.OrcsPrefab[initGame.OrcsNear]) as GameObject;
 					gameObject18.transform.parent = init.GameParentPanel;
 					if (PlayerNotInit)
 					{
@@ -3104,7 +3034,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject19 = UnityEngine.Object.Instantiate(init.OrcsPrefab[3]) as GameObject;
+					GameObject gameObject19 = UnityEngine.Object.Instantiate(init.OrcsPrefab[initGame.OrcsBehemoth]) as GameObject;
 					gameObject19.transform.parent = init.GameParentPanel;
 					if (PlayerNotInit)
 					{
@@ -3133,7 +3063,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject20 = UnityEngine.Object.Instantiate(init.OrcsPrefab[2]) as GameObject;
+					GameObject gameObject20 = UnityEngine.Object.Instantiate(init.OrcsPrefab[initGame.OrcsFar]) as GameObject;
 					gameObject20.transform.parent = init.GameParentPanel;
 					if (PlayerNotInit)
 					{
@@ -3151,7 +3081,7 @@ public class PlayingGUIManager : MonoBehaviour
 					component.AnimationMoney.setPressState(skillMakePrice[component.skillindex].ToString());
 				}
 				break;
-			case 4:
+			case SKILL_BOMB:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerMp)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerMp)
@@ -3168,11 +3098,11 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 4;
+						SkillType = SKILL_BOMB;
 					}
 				}
 				break;
-			case 5:
+			case SKILL_OrcsTower:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerGolds)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerGolds)
@@ -3189,11 +3119,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 5;
+						SkillType = SKILL_OrcsTower;
 						IsShowHurtObjectID = 3;
-						GameObject[] array13 = GameObject.FindGameObjectsWithTag("Tower");
-						GameObject[] array14 = array13;
-						foreach (GameObject gameObject21 in array14)
+						foreach (GameObject gameObject21 in GameObject.FindGameObjectsWithTag("Tower"))
 						{
 							TowerBaseControler component16 = gameObject21.GetComponent<TowerBaseControler>();
 							if (gameObject21.renderer.enabled && component16.TowerObject == null && component16.hurtObject != null)
@@ -3204,7 +3132,7 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 				}
 				break;
-			case 6:
+			case SKILL_TRAP:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerMp)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerMp)
@@ -3221,11 +3149,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 6;
+						SkillType = SKILL_TRAP;
 						IsShowHurtObjectID = 5;
-						GameObject[] array15 = GameObject.FindGameObjectsWithTag("Player");
-						GameObject[] array16 = array15;
-						foreach (GameObject gameObject22 in array16)
+						foreach (GameObject gameObject22 in GameObject.FindGameObjectsWithTag("Player"))
 						{
 							EnemyAI component17 = gameObject22.GetComponent<EnemyAI>();
 							// Only enemies not already trapped can be targeted, so the same enemy
@@ -3252,7 +3178,7 @@ public class PlayingGUIManager : MonoBehaviour
 				}
 				if (component.now_time == 0f && now_activetime[component.skillindex] == 0f && skillMakePrice[component.skillindex] <= playercastle.playerGolds)
 				{
-					GameObject gameObject23 = UnityEngine.Object.Instantiate(init.OrcsPrefab[4]) as GameObject;
+					GameObject gameObject23 = UnityEngine.Object.Instantiate(init.OrcsPrefab[initGame.OrcsWitchdoctor]) as GameObject;
 					gameObject23.transform.parent = init.GameParentPanel;
 					if (PlayerNotInit)
 					{
@@ -3270,7 +3196,7 @@ public class PlayingGUIManager : MonoBehaviour
 					component.AnimationMoney.setPressState(skillMakePrice[component.skillindex].ToString());
 				}
 				break;
-			case 8:
+			case SKILL_SACRIFICE:
 				if (component.now_time > 0f || now_activetime[component.skillindex] > 0f || skillMakePrice[component.skillindex] > playercastle.playerMp)
 				{
 					if (skillMakePrice[component.skillindex] > playercastle.playerMp)
@@ -3287,11 +3213,9 @@ public class PlayingGUIManager : MonoBehaviour
 					}
 					if (SkillType == 0)
 					{
-						SkillType = 8;
+						SkillType = SKILL_SACRIFICE;
 						IsShowHurtObjectID = 0;
-						GameObject[] array17 = GameObject.FindGameObjectsWithTag("Player");
-						GameObject[] array18 = array17;
-						foreach (GameObject gameObject24 in array18)
+						foreach (GameObject gameObject24 in GameObject.FindGameObjectsWithTag("Player"))
 						{
 							EnemyAI component20 = gameObject24.GetComponent<EnemyAI>();
 							if (component20.froceID == 0 && gameObject24.renderer.enabled && component20.curHp > 0 && component20.hurtObject[0] != null)
@@ -3316,14 +3240,14 @@ public class PlayingGUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Tests whether a 2D point lies inside the bounds. The z used is whatever the shared field v
+	/// Tests whether a 2D point lies inside the bounds. The z used is whatever the shared field testPoint
 	/// holds, 0 unless changed elsewhere, so the bounds must span that z.
 	/// </summary>
 	private bool isCon(float x, float y, Bounds box)
 	{
-		v.x = x;
-		v.y = y;
-		if (box.Contains(v))
+		testPoint.x = x;
+		testPoint.y = y;
+		if (box.Contains(testPoint))
 		{
 			return true;
 		}
