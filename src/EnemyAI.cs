@@ -382,27 +382,27 @@ public class EnemyAI : MonoBehaviour
         if (bullet != null)
         {
             GameObject shot = Instantiate(bullet, transform.position, transform.rotation) as GameObject;
-            bulletAI b = shot.GetComponent<bulletAI>();
-            b.attacktarget = target;
-            b.attackObject = gameObject;
-            b.targetPosition = target.transform.position;
-            b.attack = attack;
-            b.dir = dir;
+            bulletAI shotAI = shot.GetComponent<bulletAI>();
+            shotAI.attacktarget = target;
+            shotAI.attackObject = gameObject;
+            shotAI.targetPosition = target.transform.position;
+            shotAI.attack = attack;
+            shotAI.dir = dir;
             return;
         }
-        EnemyAI t = target.GetComponent<EnemyAI>();
-        if (t.curHp > 0 && attack > t.defence && t.isBeAttacked())
+        EnemyAI targetAI = target.GetComponent<EnemyAI>();
+        if (targetAI.curHp > 0 && attack > targetAI.defence && targetAI.isBeAttacked())
         {
-            t.ReduceHP(attack - t.defence);
-            if (t.curHp <= 0)
+            targetAI.ReduceHP(attack - targetAI.defence);
+            if (targetAI.curHp <= 0)
             {
-                t.setdie();
-                t.cleartarget();
+                targetAI.setdie();
+                targetAI.cleartarget();
                 target = null;
             }
             else
             {
-                t.sethurt(5, 0);
+                targetAI.sethurt(5, 0);
             }
         }
     }

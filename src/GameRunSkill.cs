@@ -203,12 +203,11 @@ public class GameRunSkill : MonoBehaviour
 			return;
 		}
 		GameChargeControler.IsSureBuy = true;
-		GameObject gameObject = this.gui.ShowSureDialog();
-		DialogText component = gameObject.GetComponent<DialogText>();
-		component.textlabel.text = showtext;
-		component.functionName = functionName;
-		component.target = base.gameObject;
-		component.DilaTextType = ShowIndex;
+		DialogText dialogText = this.gui.ShowSureDialog().GetComponent<DialogText>();
+		dialogText.textlabel.text = showtext;
+		dialogText.functionName = functionName;
+		dialogText.target = base.gameObject;
+		dialogText.DilaTextType = ShowIndex;
 	}
 	/// <summary>
 	/// Gold item: used at once with no cooldown, giving 500 gold and 250 mana. With no stock, it
@@ -262,9 +261,8 @@ public class GameRunSkill : MonoBehaviour
 		{
 			if (!GameManager.isGameDialog)
 			{
-				GameObject gameObject = this.gui.ShowShop();
-				global::GameRunShopControler component = gameObject.GetComponent<global::GameRunShopControler>();
-				component.ShowIndex = 0;
+				GameRunShopControler shop = this.gui.ShowShop().GetComponent<GameRunShopControler>();
+				shop.ShowIndex = 0;
 			}
 		}
 	}
@@ -290,9 +288,8 @@ public class GameRunSkill : MonoBehaviour
 		{
 			if (!GameManager.isGameDialog)
 			{
-				GameObject gameObject = this.gui.ShowShop();
-				global::GameRunShopControler component = gameObject.GetComponent<global::GameRunShopControler>();
-				component.ShowIndex = 1;
+				GameRunShopControler shop = this.gui.ShowShop().GetComponent<GameRunShopControler>();
+				shop.ShowIndex = 1;
 			}
 		}
 	}
@@ -315,9 +312,8 @@ public class GameRunSkill : MonoBehaviour
 		{
 			if (!GameManager.isGameDialog)
 			{
-				GameObject gameObject = this.gui.ShowShop();
-				global::GameRunShopControler component = gameObject.GetComponent<global::GameRunShopControler>();
-				component.ShowIndex = 2;
+				GameRunShopControler shop = this.gui.ShowShop().GetComponent<GameRunShopControler>();
+				shop.ShowIndex = 2;
 			}
 		}
 	}
@@ -340,9 +336,8 @@ public class GameRunSkill : MonoBehaviour
 		{
 			if (!GameManager.isGameDialog)
 			{
-				GameObject gameObject = this.gui.ShowShop();
-				global::GameRunShopControler component = gameObject.GetComponent<global::GameRunShopControler>();
-				component.ShowIndex = 3;
+				GameRunShopControler shop = this.gui.ShowShop().GetComponent<GameRunShopControler>();
+				shop.ShowIndex = 3;
 			}
 		}
 	}
@@ -365,9 +360,8 @@ public class GameRunSkill : MonoBehaviour
 		{
 			if (!GameManager.isGameDialog)
 			{
-				GameObject gameObject = this.gui.ShowShop();
-				global::GameRunShopControler component = gameObject.GetComponent<global::GameRunShopControler>();
-				component.ShowIndex = 4;
+				GameRunShopControler shop = this.gui.ShowShop().GetComponent<GameRunShopControler>();
+				shop.ShowIndex = 4;
 			}
 		}
 	}
@@ -434,11 +428,10 @@ public class GameRunSkill : MonoBehaviour
 			return;
 		}
 		GameChargeControler.IsSureBuy = true;
-		GameObject gameObject = this.gui.ShowSureDialog();
-		DialogText component = gameObject.GetComponent<DialogText>();
-		component.textlabel.text = showtext;
-		component.functionName = functionName;
-		component.target = base.gameObject;
-		component.DilaTextType = -1;
+		DialogText dialogText = this.gui.ShowSureDialog().GetComponent<DialogText>();
+		dialogText.textlabel.text = showtext;
+		dialogText.functionName = functionName;
+		dialogText.target = base.gameObject;
+		dialogText.DilaTextType = -1;
 	}
 }

@@ -87,12 +87,12 @@ public class GameWin : MonoBehaviour
             IsPlayOver = true;
             if (curAnimName == anim_lose)
             {
-                setAnimation(0,anim_loseok, true);
+                setAnimation(STATE_NORMAL,anim_loseok, true);
 
             }
             else
             {
-                setAnimation(0,anim_winok, true);
+                setAnimation(STATE_NORMAL,anim_winok, true);
 
             }
         }
@@ -101,19 +101,19 @@ public class GameWin : MonoBehaviour
     public void setLoseState()
     {
         IsPlayOver = false;
-        setAnimation(1,anim_lose, false);
+        setAnimation(STATE_SHOW,anim_lose, false);
     }
 
     public void setWinState()
     {
         IsPlayOver = false;
-        setAnimation(1,anim_win, false);
+        setAnimation(STATE_SHOW,anim_win, false);
     }
 
     public void setNorState()
     {
         IsPlayOver = false;
-        setAnimation(0, anim_win, false);
+        setAnimation(STATE_NORMAL, anim_win, false);
     }
 
     /// <summary>

@@ -170,8 +170,7 @@ public class PlayerSkillAI : MonoBehaviour
 	List<EnemyAI> EnemyInRadius()
 	{
 		List<EnemyAI> list = new List<EnemyAI>();
-		GameObject[] temp = GameObject.FindGameObjectsWithTag("Player");
-		foreach (GameObject g in temp)
+		foreach (GameObject g in GameObject.FindGameObjectsWithTag("Player"))
 		{
 			EnemyAI e = g.GetComponent<EnemyAI>();
 			if (e != null && e.froceID == 1 && e.EnemyID != 7 && e.curHp > 0 && Mathf.Abs(g.transform.position.x - transform.position.x) <= radius)

@@ -117,10 +117,10 @@ public class WeatherSystem : MonoBehaviour {
 				for(int i=0;i<RandNum;i++)
 				{
 					
-					GameObject NewTreeObject = Instantiate(DarkCloudObject) as GameObject;
+					GameObject NewCloudObject = Instantiate(DarkCloudObject) as GameObject;
 					
-					NewTreeObject.transform.position=CTools.getVector3(Random.Range(0,init.MapEnd.position.x),NewTreeObject.transform.position.y,NewTreeObject.transform.position.z);
-					WeatherSystemObject Wso = NewTreeObject.GetComponent<WeatherSystemObject>();
+					NewCloudObject.transform.position=CTools.getVector3(Random.Range(0,init.MapEnd.position.x),NewCloudObject.transform.position.y,NewCloudObject.transform.position.z);
+					WeatherSystemObject Wso = NewCloudObject.GetComponent<WeatherSystemObject>();
 					Wso.RunTime = RainTime;
 				}
 				  
@@ -141,8 +141,8 @@ public class WeatherSystem : MonoBehaviour {
 				// Sunbeams after rain appear only in the listed weather states from DayAndNight.
 				if((DayAndNight.WeatherState==0||DayAndNight.WeatherState==3)||(DayAndNight.WeatherState==2&&(DayAndNight.WeatherLittleState==0||DayAndNight.WeatherLittleState==1)))
 				{
-					int SunTime=Random.Range(5,11);
-					for(int i=0;i<SunTime;i++)
+					int SunNum=Random.Range(5,11);
+					for(int i=0;i<SunNum;i++)
 					{
 						GameObject SunObject = Instantiate(SunLightObject) as GameObject;
 						SunObject.transform.position=CTools.getVector3(Random.Range(0,init.MapEnd.position.x),SunObject.transform.position.y,SunObject.transform.position.z);

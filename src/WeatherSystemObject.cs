@@ -49,19 +49,19 @@ public class WeatherSystemObject:MonoBehaviour
             switch (TreeRand)
             {
                 case 0:
-                    setAnimation(0, anim_stand1, true);
+                    setAnimation(STATE_STAND, anim_stand1, true);
                     break;
                 case 1:
-                    setAnimation(0, anim_stand2, true);
+                    setAnimation(STATE_STAND, anim_stand2, true);
                     break;
                 case 2:
-                    setAnimation(0, anim_stand3, true);
+                    setAnimation(STATE_STAND, anim_stand3, true);
                     break;
                 case 3:
-                    setAnimation(0, anim_stand4, true);
+                    setAnimation(STATE_STAND, anim_stand4, true);
                     break;
                 case 4:
-                    setAnimation(0, anim_stand5, true);
+                    setAnimation(STATE_STAND, anim_stand5, true);
                     break;
             }
             // TreeRand always advances after a pick, so its value stays in 0..4 and the switch
@@ -79,10 +79,10 @@ public class WeatherSystemObject:MonoBehaviour
             switch (RainRand)
             {
                 case 0:
-                    setAnimation(0, anim_stand1, true);
+                    setAnimation(STATE_STAND, anim_stand1, true);
                     break;
                 case 1:
-                    setAnimation(0, anim_stand2, true);
+                    setAnimation(STATE_STAND, anim_stand2, true);
                     break;
             }
             RainRand++;
@@ -97,20 +97,20 @@ public class WeatherSystemObject:MonoBehaviour
             // rotation among stand2..stand4 continues for the next object.
             if (setState)
             {
-                setAnimation(0,anim_stand1,true);
+                setAnimation(STATE_STAND,anim_stand1,true);
             }
             else
             {
                 switch(DarkCloudRand)
                 {
                     case 0:
-                        setAnimation(0, anim_stand2, true);
+                        setAnimation(STATE_STAND, anim_stand2, true);
                         break;
                     case 1:
-                        setAnimation(0, anim_stand3, true);
+                        setAnimation(STATE_STAND, anim_stand3, true);
                         break;
                    case 2:
-                        setAnimation(0, anim_stand4, true);
+                        setAnimation(STATE_STAND, anim_stand4, true);
                         break;
                 }
                 DarkCloudRand++;
@@ -122,7 +122,7 @@ public class WeatherSystemObject:MonoBehaviour
         }
         else if (ScenceType==3)//敌方总部
         {
-            setAnimation(0, anim_stand1, true);
+            setAnimation(STATE_STAND, anim_stand1, true);
         }
 	}
 	 
@@ -141,19 +141,19 @@ public class WeatherSystemObject:MonoBehaviour
                 switch (tRand)
                 {
                     case 0:
-                        setAnimation(0, anim_stand1, true);
+                        setAnimation(STATE_STAND, anim_stand1, true);
                         break;
                     case 1:
-                        setAnimation(0, anim_stand2, true);
+                        setAnimation(STATE_STAND, anim_stand2, true);
                         break;
                     case 2:
-                        setAnimation(0, anim_stand3, true);
+                        setAnimation(STATE_STAND, anim_stand3, true);
                         break;
                     case 3:
-                        setAnimation(0, anim_stand4, true);
+                        setAnimation(STATE_STAND, anim_stand4, true);
                         break;
                     case 4:
-                        setAnimation(0, anim_stand5, true);
+                        setAnimation(STATE_STAND, anim_stand5, true);
                         break;
                 }
             }

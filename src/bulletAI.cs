@@ -82,9 +82,9 @@ public class bulletAI : MonoBehaviour
 		skeletonAnimation = core.GetComponent<SkeletonAnimation>();
 		
 		if (IsSkill) {
-			setAnimation (0, "Walk2", true);
+			setAnimation (STATE_MOVE, "Walk2", true);
 		}else {
-			setAnimation (0, anim_move, true);
+			setAnimation (STATE_MOVE, anim_move, true);
 		}
 		
 		EffectAudioControler = Camera.mainCamera.GetComponentInChildren<GameEffectAudioControl>(); 
@@ -124,10 +124,10 @@ public class bulletAI : MonoBehaviour
 			startMove = false;			
 		}
 		
-		if (dir == 0) {		
+		if (dir == DIR_LEFT) {		
 			skeletonAnimation.skeleton.FlipX = true;
 			FlipX = -1;
-		}else if (dir == 1) {
+		}else if (dir == DIR_RIGHT) {
 			FlipX = 1;
 			skeletonAnimation.skeleton.FlipX = false;
 		}
@@ -168,8 +168,7 @@ public class bulletAI : MonoBehaviour
 		if (bullettType==1) {//安努技能
 			
 			if (attacktarget != null) {
-				GameObject[] temp = GameObject.FindGameObjectsWithTag("Player");   
-				foreach(GameObject e in temp)   
+				foreach(GameObject e in GameObject.FindGameObjectsWithTag("Player"))   
 				{
 					EnemyAI tEnemyAI = e.GetComponent<EnemyAI>();
 					
@@ -304,11 +303,11 @@ public class bulletAI : MonoBehaviour
             {
                 mypre = 0;
             }
-            float poy = myBezier.GetPointAtTime(mypoint).x-myBezier.GetPointAtTime(mypre).x;
-            float pox = myBezier.GetPointAtTime(mypoint).y-myBezier.GetPointAtTime(mypre).y;
+            float dx = myBezier.GetPointAtTime(mypoint).x-myBezier.GetPointAtTime(mypre).x;
+            float dy = myBezier.GetPointAtTime(mypoint).y-myBezier.GetPointAtTime(mypre).y;
 
 
-            float rotate = Mathf.Atan(pox/poy)/Mathf.PI*180;
+            float rotate = Mathf.Atan(dy/dx)/Mathf.PI*180;
             transform.rotation = Quaternion.Euler(0,0,rotate);
 
 
@@ -340,12 +339,12 @@ public class bulletAI : MonoBehaviour
                     {
                         if (attackObject != null)
                         {
-                            EnemyAI _EnemyAI1 = attackObject.GetComponent<EnemyAI>();
-                            if (_EnemyAI1 != null)
+                            EnemyAI attackerAI = attackObject.GetComponent<EnemyAI>();
+                            if (attackerAI != null)
                             {
                                 // An attacker with AllEnemyID 16 also applies hurt 4, and hurt 5
                                 // is then applied as well.
-                                if (_EnemyAI1.AllEnemyID == 16)//石化
+                                if (attackerAI.AllEnemyID == 16)//石化
                                 {
                                     _EnemyAI.sethurt(4, 0);
                                 }
@@ -375,11 +374,11 @@ public class bulletAI : MonoBehaviour
         if (BulletEffect.Length > EffectId&&GameMusicAudioContronler.isEffectOn && 
         BulletEffect[EffectId] != null)
         {
-            Vector3 tempWPoint = Camera.mainCamera.WorldToScreenPoint(transform.position);
+            Vector3 screenPoint = Camera.mainCamera.WorldToScreenPoint(transform.position);
             // The sound plays only if the bullet is horizontally on screen, and the channel (14 or
             // 15) depends on whether the attacker's froceID is 0.
-            if (attackObject!=null&&tempWPoint.x>=0 && 
-            tempWPoint.x <=Screen.width )
+            if (attackObject!=null&&screenPoint.x>=0 && 
+            screenPoint.x <=Screen.width )
             {
                 if (attackObject.GetComponent<EnemyAI>().froceID==0)
                 {
