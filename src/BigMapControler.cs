@@ -23,13 +23,13 @@ public class BigMapControler : MonoBehaviour
         // A win is applied here: the level is marked cleared and the next one opened.
         if (CurLockLevel[force] < 0)
         {
-            int n = -CurLockLevel[force];
-            LevelUnLock[force, n - 1] = 2;
-            if (n < 10 && LevelUnLock[force, n] == 0 && !IsChestLevel(force, n))
+            int clearedLevel = -CurLockLevel[force];
+            LevelUnLock[force, clearedLevel - 1] = 2;
+            if (clearedLevel < 10 && LevelUnLock[force, clearedLevel] == 0 && !IsChestLevel(force, clearedLevel))
             {
-                LevelUnLock[force, n] = 1;
+                LevelUnLock[force, clearedLevel] = 1;
             }
-            CurLockLevel[force] = n;
+            CurLockLevel[force] = clearedLevel;
             RecordGameDate.SaveRecord(RecordGameDate.NewGameName);
         }
     }

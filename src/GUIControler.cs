@@ -367,7 +367,7 @@ public class GUIControler : MonoBehaviour
     public void finishShare(string result)
     {
         GameScoreControler.ShareScore = 1;
-        PlayerPrefsX.SetInt("ShareScore", GameScoreControler.ShareScore);
+        PlayerPrefsX.SetInt(GameScoreControler.ShareScoreName, GameScoreControler.ShareScore);
     }
 
     public void finishUpdate(string result)
@@ -904,77 +904,77 @@ public class GUIControler : MonoBehaviour
             return;
         }
 
-        GameGetReward png = CObject.GetComponent<GameGetReward>();
+        GameGetReward chest = CObject.GetComponent<GameGetReward>();
 
         if (CObject.name == ("Baoxiang1"))
         {
             if (BigMapControler.LevelUnLock[0, 3] <= 1)
             {
-                png.setPressState();
+                chest.setPressState();
             }
-            else OpenChest(png, 0, 4);
+            else OpenChest(chest, 0, 4);
         }
         else if (CObject.name == ("Baoxiang2"))
         {
             if (BigMapControler.LevelUnLock[0, 8] <= 1)
             {
-                png.setPressState();
+                chest.setPressState();
             }
-            else OpenChest(png, 0, 9);
+            else OpenChest(chest, 0, 9);
         }
         else if (CObject.name == ("Baoxiang3"))
         {
             if (BigMapControler.LevelUnLock[1, 1] <= 1)
             {
-                png.setPressState();
+                chest.setPressState();
             }
-            else OpenChest(png, 1, 2);
+            else OpenChest(chest, 1, 2);
         }
         else if (CObject.name == ("Baoxiang4"))
         {
             if (BigMapControler.LevelUnLock[1, 5] <= 1)
             {
-                png.setPressState();
+                chest.setPressState();
             }
-            else OpenChest(png, 1, 6);
+            else OpenChest(chest, 1, 6);
         }
         else if (CObject.name == ("Baoxiang5"))
         {
             if (BigMapControler.LevelUnLock[1, 8] <= 1)
             {
-                png.setPressState();
+                chest.setPressState();
             }
-            else OpenChest(png, 1, 9);
+            else OpenChest(chest, 1, 9);
         }
         else if (CObject.name == ("Baoxiang6"))
         {
             if (BigMapControler.LevelUnLock[2, 0] <= 1)
             {
-                png.setPressState();
+                chest.setPressState();
             }
-            else OpenChest(png, 2, 1);
+            else OpenChest(chest, 2, 1);
         }
         else if (CObject.name == ("Baoxiang7"))
         {
             if (BigMapControler.LevelUnLock[2, 4] <= 1)
             {
-                png.setPressState();
+                chest.setPressState();
             }
-            else OpenChest(png, 2, 5);
+            else OpenChest(chest, 2, 5);
         }
         else if (CObject.name == ("Baoxiang8"))
         {
             if (BigMapControler.LevelUnLock[2, 7] <= 1)
             {
-                png.setPressState();
+                chest.setPressState();
             }
-            else OpenChest(png, 2, 8);
+            else OpenChest(chest, 2, 8);
         }
     }
 
-    private void OpenChest(GameGetReward png, int force, int level)
+    private void OpenChest(GameGetReward chest, int force, int level)
     {
-        png.setDieState();
+        chest.setDieState();
         BigMapControler.LevelUnLock[force, level] = 1;
         RecordGameDate.SaveRecord(RecordGameDate.NewGameName);
     }
@@ -992,7 +992,7 @@ public class GUIControler : MonoBehaviour
     public GameObject SetGUIEnable(int id)
     {
         DestroyAllGUIs();
-        GameObject CObject = Instantiate(GUIObjects[id] as GameObject) as GameObject;
+        GameObject CObject = Instantiate(GUIObjects[id]) as GameObject;
 
         PreGUIName = CurrentGUIName;
         CObject.name = CurrentGUIName = GUIObjects[id].name;
@@ -1006,16 +1006,16 @@ public class GUIControler : MonoBehaviour
 
     public void DestroyAllGUIs()
     {
-        foreach (GameObject i in m_InstanceGUIList)
+        foreach (GameObject gui in m_InstanceGUIList)
         {
-            Destroy(i);
+            Destroy(gui);
         }
         m_InstanceGUIList = new List<GameObject>();
     }
 
     public GameObject CreateGUIPrefab(int id)
     {
-        GameObject CObject = Instantiate(GUIObjects[id] as GameObject) as GameObject;
+        GameObject CObject = Instantiate(GUIObjects[id]) as GameObject;
         CObject.name = GUIObjects[id].name;
         CObject.transform.parent = GUIParent;
         CObject.transform.localPosition = Vector3.zero;
@@ -1026,7 +1026,7 @@ public class GUIControler : MonoBehaviour
 
     public void ShowGameRunUI(int id)
     {
-        GameRunUI = Instantiate(GUIObjects[id] as GameObject) as GameObject;
+        GameRunUI = Instantiate(GUIObjects[id]) as GameObject;
         GameRunUI.name = GUIObjects[id].name;
         GameRunUI.transform.parent = GUIParent;
         GameRunUI.transform.localPosition = Vector3.zero;

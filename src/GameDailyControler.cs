@@ -216,7 +216,7 @@ public class GameDailyControler : MonoBehaviour {
 				// GetDay must be updated before saving and before Init, which compares it with
 				// today.
 				InitNetWork.GetDay = InitNetWork.curTime[2];
-				PlayerPrefsX.SetInt("DailyGetScore",GameScoreControler.DailyGetScore);
+				PlayerPrefsX.SetInt(GameScoreControler.DailyGetScoreName,GameScoreControler.DailyGetScore);
 				PlayerPrefsX.SetInt(InitNetWork.SaveGetDay,InitNetWork.GetDay);
 				PlayerPrefsX.SetInt(InitNetWork.GetGoldTimes,InitNetWork.GetTimes);
 				PlayerPrefsX.SetIntArray(InitNetWork.SaveTime,InitNetWork.preTime);

@@ -167,15 +167,15 @@ public class GameHurtIcon : MonoBehaviour {
 		if (HpSprite != null)
 		{
 			// If several children share a name, the last match wins.
-			foreach(UISprite children in HpSprite)
+			foreach(UISprite child in HpSprite)
 			{
-				if (children.name == "Background1")
+				if (child.name == "Background1")
 				{
-					HpBlackSprite = children;
+					HpBlackSprite = child;
 				}
-				else if (children.name == "HP1")
+				else if (child.name == "HP1")
 				{
-					HpRedSprite = children;
+					HpRedSprite = child;
 				}
 			}
 		}

@@ -207,33 +207,33 @@ public class GameMainMeun : MonoBehaviour {
 		// Loads this save into the shared BigMapControler arrays; a value of 2 there marks a
 		// cleared stage or level.
 		RecordGameDate.InitLevel(GameName);
-        int temp = 0;
+        int bigLevel = 0;
 		
 		// Returns 3 when stage index 2 and its level index 9 are cleared, 2 for stage 2 alone, 1
 		// for stage 1, else 0.
 		if (BigMapControler.BigLevelUnLock[2] == 2 && BigMapControler.LevelUnLock[2,9] == 2)
 		{
-			temp = 3;
+			bigLevel = 3;
 		}
         else if( BigMapControler.BigLevelUnLock[2] == 2 )
         {
-			temp = 2;
+			bigLevel = 2;
         }
         else if( BigMapControler.BigLevelUnLock[1] == 2 )
         {
-			temp = 1;
+			bigLevel = 1;
         }
         else
         {
-            temp = 0;
+            bigLevel = 0;
         }
-        return temp;
+        return bigLevel;
 	}
 	
     int CheckLevel(string GameName)
     {
 		RecordGameDate.InitLevel(GameName);
-        int temp = 0;
+        int clearedCount = 0;
         // Counts every cleared level across all stages.
         for (int j = 0; j < BigMapControler.LevelUnLock.GetLength(0); j++)
         {
@@ -241,11 +241,11 @@ public class GameMainMeun : MonoBehaviour {
             {
                 if (BigMapControler.LevelUnLock[j,i] == 2)
                 {
-                    temp++;
+                    clearedCount++;
                 }
             }
         }
-        return temp;
+        return clearedCount;
     }
     
 	void StartGame () 

@@ -203,13 +203,13 @@ public class GamePassControler : MonoBehaviour {
 		{
 			// Runs once per loss. Set levels always open the fail shop; elsewhere
 			// Random.Range(0,100) <= 10 gives about 11 in 100.
-			if( WinAnimation.IsPlayOver && !showOK)
+			if( WinAnimation.IsPlayOver && !failShopChecked)
 			{
-				showOK = true;
+				failShopChecked = true;
 				if( GUIControler.GameSelectLevel == 4 || GUIControler.GameSelectLevel == 14 || GUIControler.GameSelectLevel == 17
 				   || GUIControler.GameSelectLevel == 24 || GUIControler.GameSelectLevel == 27 || Random.Range(0,100) <= 10)
 				{
-					showOK1 = true;
+					failShopShown = true;
 					gui.showGameFail();
 				}
 			}
@@ -218,7 +218,7 @@ public class GamePassControler : MonoBehaviour {
 		
 		// The click collider is shrunk to zero while the fail dialog is up, so clicks can't leave
 		// the screen underneath it.
-		if( showOK1 )
+		if( failShopShown )
 		{
 			box.size = Vector3.zero;
 		}else
@@ -253,7 +253,7 @@ public class GamePassControler : MonoBehaviour {
 
 		GameTime.text = CTools.getNumString(m.ToString(),2) +":"+ CTools.getNumString(s.ToString(),2);
 
-		// The crystal reward is added to H once, when the screen starts; it is persisted by the
+		// The crystal reward is added to DiamondCount once, when the screen starts; it is persisted by the
 		// SaveRecord call that follows.
 		GlobalGameDate.DiamondCount += GameOver.GetCrystal;
 
@@ -340,8 +340,8 @@ public class GamePassControler : MonoBehaviour {
 
 	}
 
-	private bool showOK;
-	private bool showOK1;
+	private bool failShopChecked;
+	private bool failShopShown;
 
 	/// <summary>
 	/// Does nothing if a dialog is already open. Otherwise it pauses the game and shows a confirm
@@ -375,7 +375,7 @@ public class GamePassControler : MonoBehaviour {
 	{
 		// A click is accepted once rewards have finished, or after a loss banner when no fail
 		// dialog is open.
-		if( GoldAnimation.IsPlayOver || (!GameOver.GameOverIsWin && WinAnimation.IsPlayOver && !showOK1))
+		if( GoldAnimation.IsPlayOver || (!GameOver.GameOverIsWin && WinAnimation.IsPlayOver && !failShopShown))
 		{
 			// Clearing level 3 shows an unlock notice and sets both later factions to state 2.
 			// WinOK then returns to the menu once the dialog is confirmed. A loss unlocks nothing.

@@ -66,17 +66,16 @@ public class GameRunShopControler : MonoBehaviour
 	{
 		// Hides the crystal count until the warning dialog resets the flag.
 		GameRunShopControler.isGameRunShopshow = true;
-		GameObject gameObject = this.gui.ShowSureDialog();
-		DialogText component = gameObject.GetComponent<DialogText>();
+		DialogText dialogText = this.gui.ShowSureDialog().GetComponent<DialogText>();
 		if (Application.systemLanguage == SystemLanguage.Japanese)
 		{
-			component.textlabel.text = "水晶が足りません！";
+			dialogText.textlabel.text = "水晶が足りません！";
 		}
 		else
 		{
-			component.textlabel.text = "Crystal Not Enough!";
+			dialogText.textlabel.text = "Crystal Not Enough!";
 		}
-		component.DilaTextType = -2;
+		dialogText.DilaTextType = -2;
 	}
 	private void SureBuy(string showtext, string functionName)
 	{
@@ -88,26 +87,24 @@ public class GameRunShopControler : MonoBehaviour
 		}
 		GameRunShopControler.isGameRunShopshow = true;
 		GameChargeControler.IsSureBuy = true;
-		GameObject gameObject = this.gui.ShowSureDialog();
-		DialogText component = gameObject.GetComponent<DialogText>();
-		component.textlabel.text = showtext;
-		component.functionName = functionName;
-		component.target = base.gameObject;
+		DialogText dialogText = this.gui.ShowSureDialog().GetComponent<DialogText>();
+		dialogText.textlabel.text = showtext;
+		dialogText.functionName = functionName;
+		dialogText.target = base.gameObject;
 		// DialogText calls functionName on target when confirmed; type 100 marks a purchase
 		// confirmation.
-		component.DilaTextType = 100;
+		dialogText.DilaTextType = 100;
 	}
 	private void Purchased()
 	{
-		GameObject gameObject = this.gui.ShowSureDialog();
-		DialogText component = gameObject.GetComponent<DialogText>();
-		component.textlabel.text = "購入されています！";
-		component.DilaTextType = -1;
+		DialogText dialogText = this.gui.ShowSureDialog().GetComponent<DialogText>();
+		dialogText.textlabel.text = "購入されています！";
+		dialogText.DilaTextType = -1;
 	}
 	/// <summary>
 	/// ShowIndex maps to a price slot that does not follow index order: 0 uses Price[2], 1 uses
 	/// Price[0], 2 uses Price[1], 3 uses Price[4], 4 uses Price[5]. The item name reported to UMBuy
-	/// must stay matched to that slot. Example: index 3 takes Price[4] crystals, adds one Q and
+	/// must stay matched to that slot. Example: index 3 takes Price[4] crystals, adds one IceDiskCount and
 	/// reports "Item5".
 	/// </summary>
 	private void OnBuy1OK()

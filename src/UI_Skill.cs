@@ -753,9 +753,9 @@ public class UI_Skill : MonoBehaviour {
 	/// </summary>
 	private void InitButtonSkill(GameObject Cobject)
 	{
-		GameObject DUI_UI = Instantiate(NewSkillButton) as GameObject;
-		UISkillCooling AUISkill = DUI_UI.GetComponent<UISkillCooling>();
-		UISprite[] Sprites = DUI_UI.GetComponentsInChildren<UISprite>();
+		GameObject skillButton = Instantiate(NewSkillButton) as GameObject;
+		UISkillCooling AUISkill = skillButton.GetComponent<UISkillCooling>();
+		UISprite[] Sprites = skillButton.GetComponentsInChildren<UISprite>();
 		
 			foreach(UISprite sprite in Sprites)
 			{
@@ -777,10 +777,10 @@ public class UI_Skill : MonoBehaviour {
 			}
 			
 		AUISkill.skillindex=clickindex;
-		DUI_UI.name = Cobject.name;
-		DUI_UI.transform.parent = playingGUI.gameObject.transform;
-		DUI_UI.transform.localPosition = Vector3.zero;
-		DUI_UI.transform.localScale = Vector3.one;
+		skillButton.name = Cobject.name;
+		skillButton.transform.parent = playingGUI.gameObject.transform;
+		skillButton.transform.localPosition = Vector3.zero;
+		skillButton.transform.localScale = Vector3.one;
 		
 		switch(GameManager.PlayerSelectForce)
 		{
@@ -793,7 +793,7 @@ public class UI_Skill : MonoBehaviour {
 				{
 					AUISkill.AnimationMoney.NormalAnim = "jzm"+playingGUI.skillMakePrice[AUISkill.skillindex].ToString();
 				}
-				playingGUI.skilltarget[Human[clickindex]] = DUI_UI;
+				playingGUI.skilltarget[Human[clickindex]] = skillButton;
 			break;
 			case 2:
 				// Elves slot 5 shows no price animation at all.
@@ -812,7 +812,7 @@ public class UI_Skill : MonoBehaviour {
 						AUISkill.AnimationMoney.NormalAnim = "jzm"+playingGUI.skillMakePrice[AUISkill.skillindex].ToString();
 					}
 				}
-				playingGUI.skilltarget[Elves[clickindex]] = DUI_UI;
+				playingGUI.skilltarget[Elves[clickindex]] = skillButton;
 			break;
 			case 1:
 				if(OrcsMoney[AUISkill.skillindex]==0)
@@ -823,7 +823,7 @@ public class UI_Skill : MonoBehaviour {
 				{	
 					AUISkill.AnimationMoney.NormalAnim = "jzm"+playingGUI.skillMakePrice[AUISkill.skillindex].ToString();
 				}
-				playingGUI.skilltarget[Orcs[clickindex]] = DUI_UI;
+				playingGUI.skilltarget[Orcs[clickindex]] = skillButton;
 			break;
 		}
 		playingGUI.skillbuttonNum++;
