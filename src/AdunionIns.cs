@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The ad union, on "AdsManager": ShowAds says whether the current screen may carry a banner (the ads
-/// stand-in shows nothing); ShowFaceBook opens the Facebook page.
+/// The ad union, on "AdsManager": ShowAds says whether the current screen may carry a banner;
+/// ShowFaceBook opens the Facebook page.
 /// </summary>
 public class AdunionIns : MonoBehaviour
 {

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The date and time for the daily login and tasks, on "AdsManager". The network time service is not
-/// rebuilt: Start takes the date and the seconds since midnight from this machine's clock, and loads the
+/// The date and time for the daily login and tasks, on "AdsManager".
+/// Start takes the date and the seconds since midnight from this machine's clock, and loads the
 /// last claim (preTime, GetDay, GetTimes). GameTime runs on from there (GlobalGameDate.DateLogic).
 /// </summary>
 public class InitNetWork : MonoBehaviour

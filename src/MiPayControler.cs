@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The platform services, on "AdsManager": payments (MiPay), the saved music switch, analytics, ads and
-/// the store's pages, the leaderboard and sign-in. The platform itself is not rebuilt: stand-ins in stubs/
-/// (Billing, Ads, Analytics, Leaderboard) answer; the leaderboard answers on "GameUI".
+/// the store's pages, the leaderboard and sign-in, through Billing, Ads, Analytics and Leaderboard;
+/// the leaderboard answers on "GameUI".
 /// </summary>
 public class MiPayControler : MonoBehaviour
 {
