@@ -35,14 +35,14 @@ public class GameScoreControler : MonoBehaviour
 	private void Start()
 	{
 		// Score earned is ScoreCount minus ScoreUsedCount; every gap below is the milestone score minus this value.
-		int num = GlobalGameDate.ScoreCount - GlobalGameDate.ScoreUsedCount;
+		int score = GlobalGameDate.ScoreCount - GlobalGameDate.ScoreUsedCount;
 		// A rank above 500, or a negative rank (no rank), shows "after 500" and measures against
 		// rank 300.
 		if (MiPayControler.GetCurRank() > 500 || MiPayControler.GetCurRank() < 0)
 		{
 			this.MyScoreRank.text = "500名之后";
 			this.BeforeScoreRank.text = "300";
-			this.AfterScoreRank.text = (MiPayControler.GetScore300() - num).ToString();
+			this.AfterScoreRank.text = (MiPayControler.GetScore300() - score).ToString();
 		}
 		else
 		{
@@ -60,28 +60,28 @@ public class GameScoreControler : MonoBehaviour
 				if (MiPayControler.GetCurRank() >= 2 && MiPayControler.GetCurRank() <= 5)
 				{
 					this.BeforeScoreRank.text = "1";
-					this.AfterScoreRank.text = (MiPayControler.GetScore1() - num).ToString();
+					this.AfterScoreRank.text = (MiPayControler.GetScore1() - score).ToString();
 				}
 				else
 				{
 					if (MiPayControler.GetCurRank() >= 6 && MiPayControler.GetCurRank() <= 10)
 					{
 						this.BeforeScoreRank.text = "5";
-						this.AfterScoreRank.text = (MiPayControler.GetScore5() - num).ToString();
+						this.AfterScoreRank.text = (MiPayControler.GetScore5() - score).ToString();
 					}
 					else
 					{
 						if (MiPayControler.GetCurRank() >= 11 && MiPayControler.GetCurRank() <= 300)
 						{
 							this.BeforeScoreRank.text = "10";
-							this.AfterScoreRank.text = (MiPayControler.GetScore10() - num).ToString();
+							this.AfterScoreRank.text = (MiPayControler.GetScore10() - score).ToString();
 						}
 						else
 						{
 							if (MiPayControler.GetCurRank() > 300)
 							{
 								this.BeforeScoreRank.text = "300";
-								this.AfterScoreRank.text = (MiPayControler.GetScore300() - num).ToString();
+								this.AfterScoreRank.text = (MiPayControler.GetScore300() - score).ToString();
 							}
 						}
 					}
@@ -134,17 +134,17 @@ public class GameScoreControler : MonoBehaviour
 	private int CheckLevel(string GameName)
 	{
 		RecordGameDate.InitLevel(GameName);
-		int num = 0;
+		int clearedCount = 0;
 		for (int i = 0; i < BigMapControler.LevelUnLock.GetLength(0); i++)
 		{
 			for (int j = 0; j < BigMapControler.LevelUnLock.GetLength(1); j++)
 			{
 				if (BigMapControler.LevelUnLock[i, j] == 2)
 				{
-					num++;
+					clearedCount++;
 				}
 			}
 		}
-		return num;
+		return clearedCount;
 	}
 }

@@ -19,7 +19,7 @@ public class MapMove : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        // The layer moves 1/MoveSpeed of the camera's offset from the touch start. With a camera
+        // The layer moves 1/MoveSpeed of the camera's offset from where it stood at start. With a camera
         // offset of 100 and MoveSpeed 20, the layer shifts 5. MoveSpeed must not be zero.
         NowPosition.x = StartPosition.x + (Camera.mainCamera.gameObject.transform.position.x - InitTonch.StartPosition.x) / MoveSpeed;
         NowPosition.y = this.transform.position.y;

@@ -50,8 +50,7 @@ public class RewardControler : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		// Each reward grants 10 and marks two random indices. An index with no branch below only
-		// changes the sprite.
+		// Each reward grants 10 crystals and one each of two different random items (indices 1 to 4).
 		GlobalGameDate.DiamondCount += 10;
 
 		int[] itemIndex = CTools.GetRandomN(1,5,2);

@@ -89,7 +89,7 @@ public class initGame : MonoBehaviour
     public UIMoneyControler MpAnimation;
     void Start()
     {
-        // Global settings are set up when the match scene starts.
+        // The local script flags are cleared when the match scene starts.
         ScriptGlobleDate.InitLocalSystemVariates();
         AdunionIns.ShowAds = true;
     }
